@@ -7,7 +7,7 @@ using System.Diagnostics;
 
 namespace SP3connector
 {
-    public partial class MainForm : System.Windows.Forms.Form
+    public partial class SP6 : System.Windows.Forms.Form
     {
         private int Get_Mouse_Touch = 0;
 

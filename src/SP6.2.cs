@@ -348,8 +348,8 @@ namespace SP3connector
                 // The "Shell.Application" COM object's ToggleDesktop minimises or restores every
                 // window. The 100 ms pause gives the shell time to finish before the caller
                 // continues.
-                Type results = Type.GetTypeFromProgID("Shell.Application");
-                object K = Activator.CreateInstance(results);
+                object K = Microsoft.VisualBasic.Interaction.CreateObject("Shell.Application");
+                Type results = K.GetType();
                 results.InvokeMember("ToggleDesktop", System.Reflection.BindingFlags.InvokeMethod, null, K, null);
                 Thread.Sleep(100);
             }

@@ -44,6 +44,7 @@ namespace SP3connector
                 previewDialog.richTextBox_Warrning.Visible = true;
                 previewDialog.Msg_Detect.Click += new System.EventHandler(this.previewform_btn_OK_Click);
                 previewDialog.btn_Exit.Click += new System.EventHandler(this.previewform_btn_Exit_Click);
+                previewDialog.FormClosed += new FormClosedEventHandler(this.previewDialog_FormClosed);
                 previewDialog.Show();
             }
             catch (Exception ex)
@@ -78,7 +79,7 @@ namespace SP3connector
                 // The HID handle is reopened on each tick before the mode switch and the blocking
                 // frame read.
                 ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
-                ModeSwitch(3);
+                nRF_Switched_Mode(3);
                 LoadShrunkImage();
             }
             catch (Exception ex)
@@ -122,7 +123,7 @@ namespace SP3connector
                 throw ex;
             }
         }
-        private void btn_OK_Click(object sender, EventArgs e)
+        internal void btn_OK_Click(object sender, EventArgs e)
         {
             notifyIcon1.ContextMenuStrip.Enabled = true;
         }
@@ -239,7 +240,7 @@ namespace SP3connector
             {
                 // The one-second wait before exit gives the device time to act on the shutdown
                 // command before the handle goes away.
-                nRF_ShutdownSystemCMD_Strong_Ambient_Light();
+                nRF_Stop();
                 System.Threading.Thread.Sleep(1000);
                 Menu_Exit_Click(null, null);
             }

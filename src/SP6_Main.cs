@@ -298,8 +298,8 @@ namespace SP3connector
 
         /// <summary>
         /// Opens the tray menu on any click by invoking the NotifyIcon's non-public ShowContextMenu
-        /// through reflection. If that method cannot be found, GetMethod returns null and the
-        /// Invoke call throws.
+        /// through reflection. Where NotifyIcon has no such method (Mono), the menu is shown at the
+        /// cursor.
         /// </summary>
         private void notifyIcon1_MouseClick(object sender, MouseEventArgs e)
         {
@@ -307,7 +307,10 @@ namespace SP3connector
             {
                 System.Type type = typeof(System.Windows.Forms.NotifyIcon);
                 System.Reflection.MethodInfo method = type.GetMethod("ShowContextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                method.Invoke((object)this.notifyIcon1, null);
+                if (method != null)
+                    method.Invoke((object)this.notifyIcon1, null);
+                else
+                    this.notifyIcon1.ContextMenuStrip.Show(Cursor.Position);
 
                 this.notifyIcon1.ContextMenuStrip.Visible = true;
                 this.notifyIcon1.ContextMenuStrip.Enabled = true;
@@ -686,7 +689,7 @@ namespace SP3connector
                 notifyIcon1.Visible = false;
 
                 // The shutdown command gets one second before the process is terminated.
-                nRF_ShutdownSystemCMD_Strong_Ambient_Light();
+                nRF_Stop();
                 Thread.Sleep(1000);
                 // Environment.Exit ends the process at once, with the current exit code.
                 Environment.Exit(Environment.ExitCode);
