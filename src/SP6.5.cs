@@ -607,7 +607,7 @@ namespace SP3connector
 				foreach (string myFile in MyFiles)
 				{
 					text = "";
-					string[] array = myFile.Split('\\');
+					string[] array = myFile.Split(Path.DirectorySeparatorChar);
 					listBox2.Items.Add(array[array.Length - 1]);
 					text = array[array.Length - 1];
 					// This strips the 4-character ".bin" extension from the name. For example,

@@ -347,7 +347,6 @@ namespace SP3connector
             this.num_Gain_Addr.Location = new System.Drawing.Point(8, 18);
             this.num_Gain_Addr.Name = "num_Gain_Addr";
             this.num_Gain_Addr.Size = new System.Drawing.Size(72, 20);
-            this.num_Gain_Addr.Hexadecimal = true;
             this.num_Gain_Addr.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.num_Gain_Addr.Enter += new System.EventHandler(this.numericUpDown_Enter);
             this.num_Gain_Addr.ValueChanged += new System.EventHandler(this.num_Gain_Addr_ValueChanged);
@@ -357,7 +356,6 @@ namespace SP3connector
             this.num_Gain_Data.Location = new System.Drawing.Point(88, 18);
             this.num_Gain_Data.Name = "num_Gain_Data";
             this.num_Gain_Data.Size = new System.Drawing.Size(72, 20);
-            this.num_Gain_Data.Hexadecimal = true;
             this.num_Gain_Data.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.num_Gain_Data.Enabled = false;
             this.num_Gain_Data.Enter += new System.EventHandler(this.numericUpDown_Enter);

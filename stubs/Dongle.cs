@@ -17,31 +17,27 @@ namespace SP3connector
     {
         public const string DevicePath = @"\\?\hid#vid_1209&pid_0001#sp6";
         public static readonly IntPtr Handle = new IntPtr(0x5006);
-        private const byte CmosVersion = 0x21;
+        private const byte CmosVersion = 0x21, PairingReady = 0x59;
 
         // Settings, read again at each detection.
         public static bool Present;
         public static int ReportLength = 33;
-        private static byte version = 0x85;
-        private static bool wired;
+        private static byte version, wired;
         private static string feedPath, logPath;
 
-        // What the receiver keeps across re-detection.
-        private static ushort[] points; // X0,Y0,X1,Y1,X2,Y2,X3,Y3 in camera units
+        // What the receiver keeps across re-detection. The points are X0,Y0..X3,Y3 as in the
+        // reports: 16 bytes, little-endian.
+        private static byte[] points;
         private static byte screenId = 5, calibrationFlag, op;
-        private static readonly byte[] registers = new byte[256];
-        private static readonly byte[] pairing = new byte[112];
-        private static bool helloAnswered;
+        private static readonly byte[] registers = new byte[256], pairing = new byte[112];
+        private static bool helloAnswered, opened;
 
-        // Reads, events and the feed.
+        // Reads and the feed.
         private static readonly object sync = new object(), logSync = new object();
         private static readonly Queue<byte[]> queue = new Queue<byte[]>();
         private static byte[] pendingBuffer;
-        private static int pendingCount, syncReaders;
-        private static IntPtr pendingEvent;
-        private static readonly Dictionary<IntPtr, ManualResetEvent> events = new Dictionary<IntPtr, ManualResetEvent>();
-        private static int nextEvent = 0x7000, feedGeneration;
-        private static bool opened;
+        private static int pendingCount, syncReaders, feedGeneration;
+        private static ManualResetEvent pendingEvent;
         private static string followed;
 
         static Dongle()
@@ -59,10 +55,10 @@ namespace SP3connector
             string dongle = Environment.GetEnvironmentVariable("SP6_DONGLE");
             string v = Environment.GetEnvironmentVariable("SP6_DONGLE_VERSION");
             Present = dongle != "none";
-            feedPath = string.IsNullOrEmpty(dongle) || dongle == "none" ? null : dongle;
+            feedPath = string.IsNullOrEmpty(dongle) || !Present ? null : dongle;
             ReportLength = Environment.GetEnvironmentVariable("SP6_DONGLE_REPORT") == "11" ? 11 : 33;
             version = string.IsNullOrEmpty(v) ? (byte)0x85 : Convert.ToByte(v, 16);
-            wired = Environment.GetEnvironmentVariable("SP6_DONGLE_WIRED") == "1";
+            wired = (byte)(Environment.GetEnvironmentVariable("SP6_DONGLE_WIRED") == "1" ? 1 : 0);
             logPath = Environment.GetEnvironmentVariable("SP6_DONGLE_LOG");
         }
 
@@ -82,8 +78,14 @@ namespace SP3connector
                 {
                     // The margin rectangle of the primary screen: camera units = screen pixels.
                     int w = Screen.PrimaryScreen.Bounds.Width, h = Screen.PrimaryScreen.Bounds.Height;
-                    int mx = (int)(w * 0.1), my = (int)(h * 0.1), rx = (int)(w - w * 0.1), by = (int)(h - h * 0.1);
-                    points = new ushort[] { (ushort)mx, (ushort)my, (ushort)rx, (ushort)my, (ushort)mx, (ushort)by, (ushort)rx, (ushort)by };
+                    int left = (int)(w * 0.1), top = (int)(h * 0.1), right = (int)(w - w * 0.1), bottom = (int)(h - h * 0.1);
+                    int[] xy = { left, top, right, top, left, bottom, right, bottom };
+                    points = new byte[16];
+                    for (int i = 0; i < 8; i++)
+                    {
+                        points[2 * i] = (byte)(xy[i] & 0xFF);
+                        points[2 * i + 1] = (byte)(xy[i] >> 8);
+                    }
                 }
                 if (opened && feedPath != followed)
                 {
@@ -110,33 +112,15 @@ namespace SP3connector
             }
         }
 
-        public static IntPtr CreateEvent(bool initialState)
-        {
-            lock (sync)
-            {
-                IntPtr key = new IntPtr(nextEvent++);
-                events[key] = new ManualResetEvent(initialState);
-                return key;
-            }
-        }
-
-        public static ManualResetEvent Event(IntPtr key)
-        {
-            lock (sync)
-            {
-                return events[key];
-            }
-        }
-
         /// <summary>
-        /// ReadFile. With an event: copies a queued report and returns true, or leaves the read
-        /// pending and returns false. Without: waits for the next report.
+        /// ReadFile. With an event: copies a queued report and sets the event (true), or leaves
+        /// the read pending (false). Without (null): waits for the next report.
         /// </summary>
-        public static bool Read(byte[] buffer, int count, IntPtr ev)
+        public static bool Read(byte[] buffer, int count, ManualResetEvent ev)
         {
             lock (sync)
             {
-                if (ev == IntPtr.Zero)
+                if (ev == null)
                 {
                     syncReaders++;
                     while (queue.Count == 0)
@@ -151,12 +135,8 @@ namespace SP3connector
                 pendingBuffer = buffer;
                 pendingCount = count;
                 pendingEvent = ev;
-                if (queue.Count == 0)
-                {
-                    return false;
-                }
                 CompletePending();
-                return true;
+                return pendingBuffer == null;
             }
         }
 
@@ -173,25 +153,23 @@ namespace SP3connector
 
         private static void CompletePending()
         {
-            if (pendingBuffer == null || queue.Count == 0 || syncReaders > 0)
+            if (pendingBuffer != null && queue.Count > 0 && syncReaders == 0)
             {
-                return;
+                Copy(queue.Dequeue(), pendingBuffer, pendingCount);
+                pendingBuffer = null;
+                pendingEvent.Set();
             }
-            Copy(queue.Dequeue(), pendingBuffer, pendingCount);
-            pendingBuffer = null;
-            events[pendingEvent].Set();
         }
 
         private static void Copy(byte[] report, byte[] buffer, int count)
         {
             count = Math.Min(count, buffer.Length);
-            for (int i = 0; i < count; i++)
-            {
-                buffer[i] = i < report.Length ? report[i] : (byte)0;
-            }
+            Array.Clear(buffer, 0, count);
+            Array.Copy(report, buffer, Math.Min(count, report.Length));
             Log("read " + Hex(buffer, count));
         }
 
+        /// <summary>Queues the report 00 followed by the given bytes, zero-padded.</summary>
         private static void Reply(params byte[] payload)
         {
             byte[] report = new byte[ReportLength];
@@ -216,12 +194,12 @@ namespace SP3connector
                     case 0x43:
                         if (longLayout)
                         {
-                            for (int i = 0; i < 8; i++) points[i] = U16(r, 2 + 2 * i);
+                            Array.Copy(r, 2, points, 0, 16);
                             screenId = r[18];
                         }
                         else if (r[2] < 2)
                         {
-                            for (int i = 0; i < 4; i++) points[r[2] * 4 + i] = U16(r, 3 + 2 * i);
+                            Array.Copy(r, 3, points, r[2] * 8, 8);
                         }
                         else if (r[2] == 2)
                         {
@@ -243,29 +221,29 @@ namespace SP3connector
                         break;
                     case 0x4D:
                     case 0xDD:
-                        Pointer(r);
+                        Pointer(r[2] + 256 * r[3], r[4] + 256 * r[5]);
                         break;
                 }
             }
         }
 
+        /// <summary>0x48: YES with the stored points, or NO when all are zero.</summary>
         private static void Hello(byte step, bool longLayout)
         {
-            byte w = (byte)(wired ? 1 : 0);
-            bool none = Array.TrueForAll(points, p => p == 0);
+            bool none = Array.TrueForAll(points, b => b == 0);
+            byte[] p = new byte[24];
             if (longLayout)
             {
                 if (none)
                 {
-                    Reply(0x4E, 0, w, version);
+                    Reply(0x4E, 0, wired, version);
                 }
                 else
                 {
-                    byte[] p = new byte[24];
                     p[0] = 0x59;
-                    PutPoints(p, 1, 0, 8);
+                    Array.Copy(points, 0, p, 1, 16);
                     p[17] = screenId;
-                    p[22] = w;
+                    p[22] = wired;
                     p[23] = version;
                     Reply(p);
                 }
@@ -277,19 +255,18 @@ namespace SP3connector
             }
             else if (none)
             {
-                Reply(0x4E, 0x59, w, version, CmosVersion, registers[0x79], op);
+                Reply(0x4E, PairingReady, wired, version, CmosVersion, registers[0x79], op);
             }
             else if (step < 2)
             {
-                byte[] p = new byte[10];
                 p[0] = 0x59;
                 p[1] = step;
-                PutPoints(p, 2, step * 4, 4);
+                Array.Copy(points, step * 8, p, 2, 8);
                 Reply(p);
             }
             else if (step == 2)
             {
-                Reply(0x59, 2, screenId, registers[0x79], op, calibrationFlag, 0x59, w, version, CmosVersion);
+                Reply(0x59, 2, screenId, registers[0x79], op, calibrationFlag, PairingReady, wired, version, CmosVersion);
             }
         }
 
@@ -299,7 +276,7 @@ namespace SP3connector
             int idx = r[2];
             int size = longLayout ? (idx < 3 ? 30 : idx == 3 ? 22 : 0) : (idx <= 13 ? 8 : 0);
             int at = idx * (longLayout ? 30 : 8);
-            if (wired || size == 0)
+            if (wired == 1 || size == 0)
             {
                 return;
             }
@@ -319,31 +296,15 @@ namespace SP3connector
         }
 
         /// <summary>0x4D/0xDD: the receiver moves the host's pointer (0..32768 scale).</summary>
-        private static void Pointer(byte[] r)
+        private static void Pointer(int x, int y)
         {
-            int x = U16(r, 2), y = U16(r, 4);
-            if (x == 0xFFFF && y == 0xFFFF)
+            if (x != 0xFFFF || y != 0xFFFF)
             {
-                return;
+                x = (int)((long)x * Screen.PrimaryScreen.Bounds.Width / 32768);
+                y = (int)((long)y * Screen.PrimaryScreen.Bounds.Height / 32768);
+                X11.Warp(x, y);
+                Log("pointer " + x + " " + y);
             }
-            x = (int)((long)x * Screen.PrimaryScreen.Bounds.Width / 32768);
-            y = (int)((long)y * Screen.PrimaryScreen.Bounds.Height / 32768);
-            X11.Warp(x, y);
-            Log("pointer " + x + " " + y);
-        }
-
-        private static void PutPoints(byte[] p, int at, int first, int n)
-        {
-            for (int i = 0; i < n; i++)
-            {
-                p[at + 2 * i] = (byte)(points[first + i] & 0xFF);
-                p[at + 2 * i + 1] = (byte)(points[first + i] >> 8);
-            }
-        }
-
-        private static ushort U16(byte[] b, int i)
-        {
-            return (ushort)(b[i] + 256 * b[i + 1]);
         }
 
         /// <summary>Stops following the old feed and follows path (null = none).</summary>
@@ -358,8 +319,8 @@ namespace SP3connector
         }
 
         /// <summary>
-        /// Follows a regular file like tail -f from its start; reads a FIFO and reopens it when
-        /// a writer closes it. One report per line.
+        /// Follows a regular file like tail -f from its start (waiting for it to exist); reads a
+        /// FIFO and reopens it when a writer closes it. One report per line.
         /// </summary>
         private static void Feed(string path, int generation)
         {
@@ -376,69 +337,58 @@ namespace SP3connector
                     while (generation == feedGeneration)
                     {
                         int b = fs.ReadByte();
-                        if (b < 0 && !fs.CanSeek)
-                        {
-                            FeedLine(line.ToString(), generation); // the writer closed the FIFO
-                            line.Length = 0;
-                            break;
-                        }
-                        if (b < 0)
+                        if (b < 0 && fs.CanSeek)
                         {
                             Thread.Sleep(20);
+                            continue;
                         }
-                        else if (b != '\n')
+                        if (b >= 0 && b != '\n')
                         {
                             line.Append((char)b);
+                            continue;
                         }
-                        else
+                        FeedLine(line.ToString(), generation); // end of a line, or a FIFO's writer closed it
+                        line.Length = 0;
+                        if (b < 0)
                         {
-                            FeedLine(line.ToString(), generation);
-                            line.Length = 0;
+                            break;
                         }
                     }
                 }
             }
         }
 
+        /// <summary>"[+pause_ms] XX XX ..."; '#' lines, blank lines and bad lines are skipped.</summary>
         private static void FeedLine(string text, int generation)
         {
-            string[] words = text.Trim().Split(new[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] words = text.Split(new[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#"))
             {
                 return;
             }
             int first = words[0].StartsWith("+") ? 1 : 0;
-            List<byte> report = new List<byte>();
+            byte[] report = new byte[Math.Max(words.Length - first, ReportLength)];
             try
             {
                 for (int i = first; i < words.Length; i++)
                 {
-                    report.Add(Convert.ToByte(words[i], 16));
+                    report[i - first] = Convert.ToByte(words[i], 16);
                 }
                 Thread.Sleep(first == 1 ? int.Parse(words[0].Substring(1)) : 0);
             }
             catch (Exception)
             {
-                return; // not a report line: skipped, so a typo does not end the feed
-            }
-            while (report.Count < ReportLength)
-            {
-                report.Add(0);
+                return;
             }
             if (generation == feedGeneration)
             {
-                Deliver(report.ToArray());
+                Deliver(report);
             }
         }
 
         private static string Hex(byte[] b, int count)
         {
-            StringBuilder s = new StringBuilder();
-            for (int i = 0; i < count; i++)
-            {
-                s.Append(i == 0 ? "" : " ").Append(b[i].ToString("X2"));
-            }
-            return s.ToString();
+            return BitConverter.ToString(b, 0, count).Replace('-', ' ');
         }
 
         /// <summary>One line to SP6_DONGLE_LOG (appended), or to standard output.</summary>
