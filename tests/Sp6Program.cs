@@ -111,9 +111,13 @@ namespace SP6.Tests
             return Ui(() => Get<ListBox>(listBox).Items.Cast<object>().Select(o => o.ToString()).ToList());
         }
 
+        /// <summary>Sends the reports through the receiver and waits until it has delivered them.</summary>
         public void Feed(params string[] reports)
         {
+            int mark = Mark();
             File.AppendAllText(FeedFile, string.Join("\n", reports) + "\n");
+            string[] read = reports.Select(r => "read " + (r.StartsWith("+") ? r.Substring(r.IndexOf(' ') + 1) : r)).ToArray();
+            Wait(() => Log().Skip(mark).Count(l => read.Any(l.StartsWith)) >= reports.Length, "the reports delivered", 10000);
         }
 
         public static readonly string BinFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SP6 Driver", "SP6_Wireless.bin");

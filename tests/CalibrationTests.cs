@@ -1,0 +1,73 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using SP3connector;
+using Xunit;
+
+namespace SP6.Tests
+{
+    public class CalibrationTests
+    {
+        private readonly Sp6Program program = Sp6Program.Instance;
+
+        /// <summary>
+        /// Starts a manual calibration from the tray, taps the four targets, and waits for the
+        /// receiver's answer to the hello that follows; returns the calibration written.
+        /// </summary>
+        private string Calibrate(params int[] points)
+        {
+            int mark = program.Mark();
+            program.Call("Menu_Calibration_Click", null, EventArgs.Empty);
+            for (int i = 0; i < 4; i++)
+                program.Feed("+600 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]), "+15 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]));
+            string written = program.WaitLog(mark, "write 00 43", 8000);
+            Sp6Program.Wait(() => program.Log().Skip(mark).SkipWhile(l => !l.StartsWith("write 00 43")).Any(l => l.StartsWith("read 00 59")), "the hello after the calibration");
+            return written;
+        }
+
+        private PointF Warp(float x, float y)
+        {
+            float outX = 0f, outY = 0f;
+            program.Ui(() => program.Get<Warper>("warper").warp(x, y, ref outX, ref outY));
+            return new PointF(outX, outY);
+        }
+
+        [Fact]
+        public void ManualCalibration_WritesTheCameraPoints_AndMapsThemOntoTheTargets()
+        {
+            int mark = program.Mark();
+            Assert.StartsWith("write 00 43 90 01 C8 00 DC 05 C8 00 2C 01 20 03 40 06 20 03 05 00 00 00 05", Calibrate(400, 200, 1500, 200, 300, 800, 1600, 800));
+            Assert.Equal(new[] { "message LightPenIII 1130 0 0", "message LightPenIII 1131 0 0" }, program.LogSince(mark, "message"));
+            Assert.Single(program.LogSince(mark, "write 00 52 00"));
+
+            PointF[] targets = { new PointF(192, 108), new PointF(1728, 108), new PointF(192, 972), new PointF(1728, 972) };
+            PointF[] camera = { new PointF(400, 200), new PointF(1500, 200), new PointF(300, 800), new PointF(1600, 800) };
+            for (int i = 0; i < 4; i++)
+            {
+                PointF screen = Warp(camera[i].X, camera[i].Y);
+                Assert.Equal(targets[i].X, screen.X, 2);
+                Assert.Equal(targets[i].Y, screen.Y, 2);
+            }
+            Assert.Equal(108f, Warp(900, 200).Y, 2);
+            Assert.Equal(576f, Warp(950, 500).Y, 2);
+
+            Assert.StartsWith("write 00 43 C0 00 6C 00 C0 06 6C 00 C0 00 CC 03 C0 06 CC 03", Calibrate(192, 108, 1728, 108, 192, 972, 1728, 972));
+            Assert.Equal(960f, Warp(960, 540).X, 2);
+        }
+
+        [Fact]
+        public void Escape_StopsTheCalibration_WithoutWritingIt()
+        {
+            int mark = program.Mark();
+            program.Call("Menu_Calibration_Click", null, EventArgs.Empty);
+            program.Feed("+300 " + Sp6Program.Pen(400, 200), "+600 " + Sp6Program.Pen(1500, 200));
+            Sp6Program.Wait(() => program.Get<int>("ManualCalibrationState") == 2, "two taps");
+            program.Call("ManualCalibrationForm_KeyDown", null, new KeyEventArgs(Keys.Escape));
+            Assert.Contains("--- Calibration Stop ---", program.Lines("listBox2"));
+            Assert.Empty(program.LogSince(mark, "write 00 43"));
+            Assert.Equal("message LightPenIII 1131 0 0", program.LogSince(mark, "message").Last());
+            Assert.Equal(960f, Warp(960, 540).X, 2);
+        }
+    }
+}
