@@ -261,7 +261,6 @@ namespace SP3connector
             Msg_PreviewWindow_CloseSlider = LangStr.GetString("Msg_PreviewWindow_CloseSlider");
             Menu_Status(0);
             Setting_Model_Parameter();
-            textBox_Filename_List.Text = CreateAppDataFolder(Environment.SpecialFolder.Personal, "SP6 Driver");
 
             HotKey.RegKey(this.Handle, 101, Win32Api.MOD_CONTROL, Keys.F10);
             HotKey.RegKey(this.Handle, 102, Win32Api.MOD_CONTROL, Keys.F11);
@@ -353,6 +352,7 @@ namespace SP3connector
                         bn_WriteStorePairingCode_Click(null, null);
                         break;
                     case 102:
+                        textBox_Filename_List.Text = CreateAppDataFolder(Environment.SpecialFolder.Personal, "SP6 Driver");
                         Show_Form_Layout(2);
                         Show_This_Form();
                         build_Filename_List();

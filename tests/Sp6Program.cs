@@ -106,6 +106,18 @@ namespace SP6.Tests
             Environment.SetEnvironmentVariable("SP6_DONGLE", FeedFile);
         }
 
+        /// <summary>Presses keys on the X display.</summary>
+        public static void Key(string keys)
+        {
+            Process.Start("xdotool", "key " + keys).WaitForExit();
+        }
+
+        /// <summary>The text of a key in the program's language.</summary>
+        public static string Text(string key)
+        {
+            return ((System.Resources.ResourceManager)typeof(SP3connector.SP6).GetProperty("LangStr", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).GetString(key);
+        }
+
         public List<string> Lines(string listBox)
         {
             return Ui(() => Get<ListBox>(listBox).Items.Cast<object>().Select(o => o.ToString()).ToList());

@@ -66,17 +66,17 @@ namespace SP6.Tests
         {
             Sp6Program.WriteBin();
 
-            Key("ctrl+6");
+            Sp6Program.Key("ctrl+6");
             Sp6Program.Wait(() => program.Ui(() => program.Form.Visible && program.Form.Text == "SP6"), "the SP6 window");
 
-            Key("ctrl+F11");
+            Sp6Program.Key("ctrl+F11");
             Sp6Program.Wait(() => program.Ui(() => program.Get<DataGridView>("dataGridView1").Rows.Count > 0), "the file list");
             Assert.Contains("SP6_Wireless", program.Ui(() => program.Get<DataGridView>("dataGridView1").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToList()));
             program.Call("bn_FileName_List_Exit_Click", null, EventArgs.Empty);
             Assert.False(program.Ui(() => program.Form.Visible));
 
             int mark = program.Mark();
-            Key("ctrl+F10");
+            Sp6Program.Key("ctrl+F10");
             program.WaitLog(mark, "write 00 53 00");
             Assert.Contains("Retrieving Process", program.Ui(() => program.Form.Text));
             Assert.StartsWith("write 00 43 C0 00 6C 00 C0 06 6C 00 C0 00 CC 03 C0 06 CC 03 05", program.WaitLog(mark, "write 00 43", 8000));
@@ -93,12 +93,7 @@ namespace SP6.Tests
             Assert.Equal("SP3connector.Res.LangStr.pt-PT", chosen("pt-PT"));
             Assert.Equal("SP3connector.Res.LangStr.de", chosen("de-DE"));
             Assert.Equal("SP3connector.Res.LangStr.en-US", chosen("es-ES"));
-            Assert.Equal(((ResourceManager)typeof(SP3connector.SP6).GetProperty("LangStr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).GetString("Menu_About"), program.Ui(() => program.Get<ToolStripMenuItem>("Menu_About").Text));
-        }
-
-        private static void Key(string keys)
-        {
-            System.Diagnostics.Process.Start("xdotool", "key " + keys).WaitForExit();
+            Assert.Equal(Sp6Program.Text("Menu_About"), program.Ui(() => program.Get<ToolStripMenuItem>("Menu_About").Text));
         }
     }
 }
