@@ -18,7 +18,7 @@ namespace SP6.Tests
         private string Calibrate(params int[] points)
         {
             int mark = program.Mark();
-            program.Call("Menu_Calibration_Click", null, EventArgs.Empty);
+            program.Click("Menu_Calibration");
             for (int i = 0; i < 4; i++)
                 program.Feed("+600 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]), "+15 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]));
             string written = program.WaitLog(mark, "write 00 43", 8000);
@@ -60,10 +60,10 @@ namespace SP6.Tests
         public void Escape_StopsTheCalibration_WithoutWritingIt()
         {
             int mark = program.Mark();
-            program.Call("Menu_Calibration_Click", null, EventArgs.Empty);
+            program.Click("Menu_Calibration");
             program.Feed("+300 " + Sp6Program.Pen(400, 200), "+600 " + Sp6Program.Pen(1500, 200));
             Sp6Program.Wait(() => program.Get<int>("ManualCalibrationState") == 2, "two taps");
-            program.Call("ManualCalibrationForm_KeyDown", null, new KeyEventArgs(Keys.Escape));
+            program.Raise(program.Get<Form>("ManualCalibrationForm"), "OnKeyDown", new KeyEventArgs(Keys.Escape));
             Assert.Contains("--- Calibration Stop ---", program.Lines("listBox2"));
             Assert.Empty(program.LogSince(mark, "write 00 43"));
             Assert.Equal("message LightPenIII 1131 0 0", program.LogSince(mark, "message").Last());

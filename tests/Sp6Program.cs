@@ -186,6 +186,35 @@ namespace SP6.Tests
             return Ui(() => typeof(SP3connector.SP6).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(Form, args));
         }
 
+        /// <summary>Clicks a menu item, or a button of the shown window, through its wiring.</summary>
+        public void Click(string name)
+        {
+            Ui(() =>
+            {
+                object item = Get<object>(name);
+                if (item is ToolStripItem)
+                {
+                    ((ToolStripItem)item).PerformClick();
+                    return;
+                }
+                Assert.True(((Button)item).CanSelect, name + " can be clicked");
+                ((Button)item).PerformClick();
+            });
+        }
+
+        /// <summary>Raises an event of a control as Windows Forms does, through its On... method.</summary>
+        public void Raise(object target, string onEvent, EventArgs e)
+        {
+            Ui(() => target.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, new object[] { e }));
+        }
+
+        /// <summary>Shows the SP6 window with its hot key, Ctrl+6.</summary>
+        public void ShowWindow()
+        {
+            Key("ctrl+6");
+            Wait(() => Ui(() => Form.Visible), "the SP6 window");
+        }
+
         /// <summary>Runs a handler that opens a modal dialog, and waits for the dialog.</summary>
         public TForm Open<TForm>(Action start) where TForm : System.Windows.Forms.Form
         {

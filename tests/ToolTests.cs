@@ -23,11 +23,13 @@ namespace SP6.Tests
         {
             File.Delete(Sp6Program.BinFile);
             int mark = program.Mark();
-            program.Call("bn_WriteRetrievePairingCode_Click", null, EventArgs.Empty);
+            program.ShowWindow();
+            program.Click("bn_WriteRetrievePairingCode");
             program.WaitLog(mark, "write 00 52 04");
             Sp6Program.Wait(() => program.LogSince(mark, "read 00 59").Any(), "the hello after the read-back");
             byte[] expected = program.LogSince(mark, "read 00 52").Select((l, i) => Payload(l, i < 3 ? 30 : 22)).SelectMany(b => b).ToArray();
             Assert.Equal(expected, File.ReadAllBytes(Sp6Program.BinFile).Take(112).ToArray());
+            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
@@ -41,19 +43,19 @@ namespace SP6.Tests
 
             int mark = program.Mark();
             program.Ui(() => grid.CurrentCell = grid.Rows[row].Cells[0]);
-            program.Call("dataGridView1_CellDoubleClick", grid, new DataGridViewCellEventArgs(0, row));
+            program.Raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, row));
             Assert.Equal("write 00 53 00 " + string.Join(" ", bin.Take(30).Select(b => b.ToString("X2"))), program.WaitLog(mark, "write 00 53 00").Substring(0, 14 + 90));
             Assert.StartsWith("write 00 43 C0 00 6C 00 C0 06 6C 00 C0 00 CC 03 C0 06 CC 03 05", program.WaitLog(mark, "write 00 43", 8000));
             StoreForm done = program.Ui(() => Application.OpenForms.OfType<StoreForm>().First());
+            Sp6Program.Wait(() => program.Ui(() => !program.Form.Visible), "the list closed after the restore", 8000);
             Assert.Contains(Sp6Program.Text("Label_StorePairingData_Done"), program.Ui(() => done.Controls.Cast<Control>().Select(c => c.Text).ToList()));
             program.Ui(() => done.Close());
 
             File.Delete(Sp6Program.BinFile);
-            program.Call("dataGridView1_CellDoubleClick", grid, new DataGridViewCellEventArgs(0, row));
+            program.Raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, row));
             StoreForm failed = program.Ui(() => Application.OpenForms.OfType<StoreForm>().First());
             Assert.Contains(Sp6Program.Text("Label_StorePairingData_Fail"), program.Ui(() => failed.Controls.Cast<Control>().Select(c => c.Text).ToList()));
             program.Ui(() => failed.Close());
-            program.Call("bn_FileName_List_Exit_Click", null, EventArgs.Empty);
         }
 
         [Fact]
@@ -77,6 +79,7 @@ namespace SP6.Tests
         [Fact]
         public void GainRegister_IsWrittenAndReadBack()
         {
+            program.ShowWindow();
             program.Ui(() =>
             {
                 program.Get<NumericUpDown>("num_Gain_Addr").Value = 0x79;
@@ -84,35 +87,40 @@ namespace SP6.Tests
                 program.Get<NumericUpDown>("num_Gain_Data").Value = 0x1F;
             });
             int mark = program.Mark();
-            program.Call("bn_Gain_Exe_Click", null, EventArgs.Empty);
+            program.Click("bn_Gain_Exe");
             Assert.Equal(new[] { "write 00 67 00 79 1F", "write 00 67 01 79 00" }, program.LogSince(mark, "write 00 67").Select(l => l.Substring(0, 20)));
             Sp6Program.Wait(() => program.Lines("listBox2").Contains("Value(Hex) : 0x1f   (31)"), "the register shown");
 
             Assert.True(program.Ui(() => program.Get<RadioButton>("radio_GainRead").Checked));
             program.Ui(() => program.Get<RadioButton>("radio_GainWrite").Checked = true);
             program.Ui(() => program.Get<NumericUpDown>("num_Gain_Data").Value = 0x1E);
-            program.Call("bn_Gain_Exe_Click", null, EventArgs.Empty);
+            program.Click("bn_Gain_Exe");
             Sp6Program.Wait(() => program.Lines("listBox2").Contains("Value(Hex) : 0x1e   (30)"), "the register back");
+            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
         public void ObjectModeButtons_CloseTheShutter_AndListTheProcesses()
         {
+            program.ShowWindow();
             int mark = program.Mark();
-            program.Call("bn_TwoObjectMode_Click", null, EventArgs.Empty);
+            program.Click("bn_TwoObjectMode");
             Assert.StartsWith("write 00 55 00 00", program.WaitLog(mark, "write 00 55"));
             program.Ui(() => program.Get<ListView>("listView1").Items.Clear());
-            program.Call("bn_OneObjectMode_Click", null, EventArgs.Empty);
+            program.Click("bn_OneObjectMode");
             Assert.Contains(System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), program.Ui(() => program.Get<ListView>("listView1").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList()));
+            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
         public void Clear_EmptiesTheLogAndTheProgress()
         {
+            program.ShowWindow();
             program.Ui(() => program.Get<ProgressBar>("progressBar1").Value = 10);
-            program.Call("bn_clear_Click", null, EventArgs.Empty);
+            program.Click("bn_clear");
             Assert.Empty(program.Lines("listBox2"));
             Assert.Equal("0 %", program.Ui(() => program.Get<Label>("label_ProgressBarData").Text));
+            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
@@ -142,11 +150,10 @@ namespace SP6.Tests
             File.WriteAllText(exe, "");
             CheckBox startUp = program.Get<CheckBox>("StartUp");
 
-            program.Ui(() => startUp.Checked = true);
-            program.Call("StartUp_Click", startUp, EventArgs.Empty);
+            program.Raise(startUp, "OnClick", EventArgs.Empty);
+            Assert.True(program.Ui(() => startUp.Checked));
             Assert.Equal(Application.ExecutablePath, run.GetValue("SP6 Driver"));
-            program.Ui(() => startUp.Checked = false);
-            program.Call("StartUp_Click", startUp, EventArgs.Empty);
+            program.Raise(startUp, "OnClick", EventArgs.Empty);
             Assert.Null(run.GetValue("SP6 Driver"));
             File.Delete(exe);
         }
@@ -158,8 +165,10 @@ namespace SP6.Tests
             string started = Path.Combine(program.Folder, "lightpen-started");
             File.WriteAllText(exe, "#!/bin/sh\ntouch '" + started + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x '" + exe + "'").WaitForExit();
-            program.Call("ExecuteLightPenIII_Click", null, EventArgs.Empty);
+            program.ShowWindow();
+            program.Click("ExecuteLightPenIII");
             Sp6Program.Wait(() => File.Exists(started), "LightPenIII started");
+            program.Click("bn_FileName_List_Exit");
             File.Delete(exe);
         }
     }

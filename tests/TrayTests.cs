@@ -26,7 +26,7 @@ namespace SP6.Tests
         public void TrayClick_OpensTheMenuAndSaysHello()
         {
             int mark = program.Mark();
-            program.Call("notifyIcon1_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            program.Raise(program.Get<NotifyIcon>("notifyIcon1"), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             ContextMenuStrip menu = program.Get<ContextMenuStrip>("contextMenuStrip1");
             Assert.True(program.Ui(() => menu.Visible));
             program.WaitLog(mark, "write 00 48 00 65 6C 6C 6F");
@@ -47,16 +47,18 @@ namespace SP6.Tests
         [Fact]
         public void NoReceiver_ShowsOffLine_AndLocksTheMenu_UntilReload()
         {
+            program.ShowWindow();
             Environment.SetEnvironmentVariable("SP6_DONGLE", "none");
-            program.Call("btn_reload_Click", null, EventArgs.Empty);
+            program.Click("btn_reload");
             Assert.Equal(0, program.Ui(() => program.Get<ComboBox>("VID_List").Items.Count));
             Assert.False(program.Get<bool>("USB_Device_OnLine_Is"));
             Assert.False(program.Ui(() => program.Get<ToolStripMenuItem>("Menu_Calibration").Enabled));
 
             program.NewFeed();
             int mark = program.Mark();
-            program.Call("btn_reload_Click", null, EventArgs.Empty);
+            program.Click("btn_reload");
             program.WaitLog(mark, "read 00 59");
+            program.Click("bn_FileName_List_Exit");
             Assert.True(program.Get<bool>("USB_Device_OnLine_Is"));
             program.Call("Menu_Status", 3);
         }
@@ -72,7 +74,7 @@ namespace SP6.Tests
             Sp6Program.Key("ctrl+F11");
             Sp6Program.Wait(() => program.Ui(() => program.Get<DataGridView>("dataGridView1").Rows.Count > 0), "the file list");
             Assert.Contains("SP6_Wireless", program.Ui(() => program.Get<DataGridView>("dataGridView1").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToList()));
-            program.Call("bn_FileName_List_Exit_Click", null, EventArgs.Empty);
+            program.Click("bn_FileName_List_Exit");
             Assert.False(program.Ui(() => program.Form.Visible));
 
             int mark = program.Mark();
