@@ -69,5 +69,38 @@ namespace SP6.Tests
             Assert.Equal("message LightPenIII 1131 0 0", program.LogSince(mark, "message").Last());
             Assert.Equal(960f, Warp(960, 540).X, 2);
         }
+
+        /// <summary>Re-detects the receiver with another version byte and waits for its answer.</summary>
+        private void Receiver_Version(string version)
+        {
+            Environment.SetEnvironmentVariable("SP6_DONGLE_VERSION", version);
+            program.ShowWindow();
+            int mark = program.Mark();
+            program.Click("btn_reload");
+            program.WaitLog(mark, "read 00 59");
+            program.Click("bn_FileName_List_Exit");
+        }
+
+        [Fact]
+        public void AutoCalibration_FindsTheSpots_AndWritesTheirCameraPoints()
+        {
+            Receiver_Version("96");
+            int mark = program.Mark();
+            program.Click("Menu_Calibration_Auto");
+            Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 14", "74 2A", "84 44", "85 01", "93 01" },
+                program.LogSince(mark, "write 00 67 00").Select(l => l.Substring(15, 5)));
+            program.WaitLog(mark, "write 00 55 01 00");
+            program.Feed(Enumerable.Repeat("+10 " + Sp6Program.Pen(400, 200), 45).ToArray());
+            Sp6Program.Wait(() => program.Get<int>("AutoCalibrationState") == 5, "the three other targets");
+            program.Feed(Enumerable.Repeat("+10 00 50 DC 05 C8 00 2C 01 20 03 40 06 20 03 FF FF FF FF", 25).ToArray());
+            Assert.StartsWith("write 00 43 90 01 C8 00 DC 05 C8 00 2C 01 20 03 40 06 20 03 05", program.WaitLog(mark, "write 00 43", 8000));
+            Assert.Single(program.LogSince(mark, "write 00 55 00 00"));
+            Func<string[]> defaults = () => program.Log().Skip(mark).SkipWhile(l => !l.StartsWith("write 00 43")).Where(l => l.StartsWith("write 00 67 00")).Select(l => l.Substring(15, 5)).ToArray();
+            Sp6Program.Wait(() => defaults().Length == 9, "the default camera registers", 8000);
+            Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 1E", "74 2A", "84 44", "85 01", "93 01" }, defaults());
+
+            Receiver_Version("85");
+            Calibrate(192, 108, 1728, 108, 192, 972, 1728, 972);
+        }
     }
 }
