@@ -438,7 +438,7 @@ namespace SP3connector
             this.listBox2.Location = new System.Drawing.Point(6, 166);
             this.listBox2.Name = "listBox2";
             this.listBox2.Size = new System.Drawing.Size(344, 121);
-            this.listBox2.HorizontalScrollbar = true;
+            this.listBox2.Visible = false;
             // 
             // listView1
             // 
@@ -483,7 +483,6 @@ namespace SP3connector
             this.listBox1.Location = new System.Drawing.Point(0, 26);
             this.listBox1.Name = "listBox1";
             this.listBox1.Size = new System.Drawing.Size(168, 43);
-            this.listBox1.HorizontalScrollbar = true;
             // 
             // textBox1
             // 

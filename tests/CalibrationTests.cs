@@ -17,10 +17,21 @@ namespace SP6.Tests
         /// </summary>
         private string Calibrate(params int[] points)
         {
+            return Calibrate("Menu_Calibration", points);
+        }
+
+        private string Calibrate(string menu, params int[] points)
+        {
             int mark = program.Mark();
-            program.Click("Menu_Calibration");
+            program.Click(menu);
             for (int i = 0; i < 4; i++)
                 program.Feed("+600 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]), "+15 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]));
+            return Written(mark);
+        }
+
+        /// <summary>The calibration written after the mark, once the hello that follows it is answered.</summary>
+        private string Written(int mark)
+        {
             string written = program.WaitLog(mark, "write 00 43", 8000);
             Sp6Program.Wait(() => program.Log().Skip(mark).SkipWhile(l => !l.StartsWith("write 00 43")).Any(l => l.StartsWith("read 00 59")), "the hello after the calibration");
             return written;
@@ -74,11 +85,10 @@ namespace SP6.Tests
         private void Receiver_Version(string version)
         {
             Environment.SetEnvironmentVariable("SP6_DONGLE_VERSION", version);
-            program.ShowWindow();
             int mark = program.Mark();
             program.Click("btn_reload");
             program.WaitLog(mark, "read 00 59");
-            program.Click("bn_FileName_List_Exit");
+            program.Click("bn_clear");
         }
 
         [Fact]
@@ -90,17 +100,20 @@ namespace SP6.Tests
             Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 14", "74 2A", "84 44", "85 01", "93 01" },
                 program.LogSince(mark, "write 00 67 00").Select(l => l.Substring(15, 5)));
             program.WaitLog(mark, "write 00 55 01 00");
+            program.Click("bn_clear");
             program.Feed(Enumerable.Repeat("+10 " + Sp6Program.Pen(400, 200), 45).ToArray());
             Sp6Program.Wait(() => program.Get<int>("AutoCalibrationState") == 5, "the three other targets");
+            program.Click("bn_clear");
             program.Feed(Enumerable.Repeat("+10 00 50 DC 05 C8 00 2C 01 20 03 40 06 20 03 FF FF FF FF", 25).ToArray());
-            Assert.StartsWith("write 00 43 90 01 C8 00 DC 05 C8 00 2C 01 20 03 40 06 20 03 05", program.WaitLog(mark, "write 00 43", 8000));
+            Assert.StartsWith("write 00 43 90 01 C8 00 DC 05 C8 00 2C 01 20 03 40 06 20 03 05", Written(mark));
             Assert.Single(program.LogSince(mark, "write 00 55 00 00"));
             Func<string[]> defaults = () => program.Log().Skip(mark).SkipWhile(l => !l.StartsWith("write 00 43")).Where(l => l.StartsWith("write 00 67 00")).Select(l => l.Substring(15, 5)).ToArray();
             Sp6Program.Wait(() => defaults().Length == 9, "the default camera registers", 8000);
             Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 1E", "74 2A", "84 44", "85 01", "93 01" }, defaults());
 
+            Calibrate("Menu_Calibration_Manual", 192, 108, 1728, 108, 192, 972, 1728, 972);
             Receiver_Version("85");
-            Calibrate(192, 108, 1728, 108, 192, 972, 1728, 972);
+            program.Call("Menu_Status", 3);
         }
     }
 }

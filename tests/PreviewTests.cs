@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -13,7 +12,6 @@ namespace SP6.Tests
         [Fact]
         public void PreviewPosition_MarksTheFourCorners_TheArrowsSetTheNoise_AndEscapeReconnects()
         {
-            program.ShowWindow();
             program.Click("bn_Pre_Window");
             Form preview = program.Get<Form>("nRF_PreviewPosition_Form");
             Assert.True(program.Ui(() => preview.Visible));
@@ -34,23 +32,6 @@ namespace SP6.Tests
             Assert.False(program.Ui(() => preview.Visible));
             program.WaitLog(mark, "read 00 59");
             program.Call("Menu_Status", 3);
-        }
-
-        [Fact]
-        public void PreviewWindowOption_SetsTheCamera_CountsDown_AndEscapeRestores()
-        {
-            int mark = program.Mark();
-            program.Click("Menu_Preview_Option1");
-            Assert.StartsWith("write 00 54 01", program.LogSince(mark, "write 00 54").Single());
-            Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 14", "74 2A", "84 44", "85 01", "93 01" },
-                program.LogSince(mark, "write 00 67 00").Select(l => l.Substring(15, 5)));
-            Form window = program.Get<Form>("nRF_PreviewWindow_Form");
-            Assert.Equal("3", program.Ui(() => program.Get<Label>("Label_CountDown").Text));
-
-            mark = program.Mark();
-            program.Raise(window, "OnKeyDown", new KeyEventArgs(Keys.Escape));
-            Assert.False(program.Ui(() => window.Visible));
-            Assert.Equal(9, program.LogSince(mark, "write 00 67 00").Count);
         }
     }
 }

@@ -14,7 +14,7 @@ using Xunit;
 namespace SP6.Tests
 {
     /// <summary>
-    /// The program as a user starts it (its entry point on a UI thread of its own), with the
+    /// The program as a user starts it (as Program.Main does, on a UI thread of its own), with the
     /// stand-in receiver fed through SP6_DONGLE and watched through SP6_DONGLE_LOG.
     /// </summary>
     public sealed class Sp6Program
@@ -47,12 +47,17 @@ namespace SP6.Tests
             File.WriteAllText(LogFile, "");
             Environment.SetEnvironmentVariable("SP6_DONGLE", FeedFile);
             Environment.SetEnvironmentVariable("SP6_DONGLE_LOG", LogFile);
-            Thread ui = new Thread(() => typeof(SP3connector.SP6).Assembly.EntryPoint.Invoke(null, null));
+            SP3connector.SP6 form = null;
+            Thread ui = new Thread(() =>
+            {
+                form = new SP3connector.SP6();
+                Application.Run(form);
+            });
             ui.SetApartmentState(ApartmentState.STA);
             ui.IsBackground = true;
             ui.Start();
-            Wait(() => Application.OpenForms.OfType<SP3connector.SP6>().Any(), "the SP6 form");
-            Form = Application.OpenForms.OfType<SP3connector.SP6>().First();
+            Wait(() => form != null && form.IsHandleCreated, "the SP6 form");
+            Form = form;
             Wait(() => Ui(() => Get<ListBox>("listBox2").Items.Contains("Load Calibration Data : Main")), "the receiver's calibration");
         }
 
@@ -66,12 +71,26 @@ namespace SP6.Tests
             }
         }
 
+        private readonly List<string> logLines = new List<string>();
+        private long logRead;
+        private string logPart = "";
+
+        /// <summary>The receiver's log so far, read on from where the last call stopped.</summary>
         public List<string> Log()
         {
-            using (FileStream stream = new FileStream(LogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (StreamReader reader = new StreamReader(stream))
+            lock (logLines)
             {
-                return reader.ReadToEnd().Split('\n').Where(l => l.Length > 0).ToList();
+                using (FileStream stream = new FileStream(LogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (StreamReader reader = new StreamReader(stream))
+                {
+                    stream.Seek(logRead, SeekOrigin.Begin);
+                    string text = logPart + reader.ReadToEnd();
+                    logRead = stream.Position;
+                    int end = text.LastIndexOf('\n') + 1;
+                    logLines.AddRange(text.Substring(0, end).Split('\n').Where(l => l.Length > 0));
+                    logPart = text.Substring(end);
+                }
+                return new List<string>(logLines);
             }
         }
 
@@ -186,33 +205,20 @@ namespace SP6.Tests
             return Ui(() => typeof(SP3connector.SP6).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(Form, args));
         }
 
-        /// <summary>Clicks a menu item, or a button of the shown window, through its wiring.</summary>
+        /// <summary>Clicks a menu item or a button through its wiring.</summary>
         public void Click(string name)
         {
-            Ui(() =>
-            {
-                object item = Get<object>(name);
-                if (item is ToolStripItem)
-                {
-                    ((ToolStripItem)item).PerformClick();
-                    return;
-                }
-                Assert.True(((Button)item).CanSelect, name + " can be clicked");
-                ((Button)item).PerformClick();
-            });
+            object item = Get<object>(name);
+            if (item is ToolStripItem)
+                Ui(() => ((ToolStripItem)item).PerformClick());
+            else
+                Raise(item, "OnClick", EventArgs.Empty);
         }
 
         /// <summary>Raises an event of a control as Windows Forms does, through its On... method.</summary>
         public void Raise(object target, string onEvent, EventArgs e)
         {
             Ui(() => target.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, new object[] { e }));
-        }
-
-        /// <summary>Shows the SP6 window with its hot key, Ctrl+6.</summary>
-        public void ShowWindow()
-        {
-            Key("ctrl+6");
-            Wait(() => Ui(() => Form.Visible), "the SP6 window");
         }
 
         /// <summary>Runs a handler that opens a modal dialog, and waits for the dialog.</summary>

@@ -23,13 +23,11 @@ namespace SP6.Tests
         {
             File.Delete(Sp6Program.BinFile);
             int mark = program.Mark();
-            program.ShowWindow();
             program.Click("bn_WriteRetrievePairingCode");
             program.WaitLog(mark, "write 00 52 04");
             Sp6Program.Wait(() => program.LogSince(mark, "read 00 59").Any(), "the hello after the read-back");
             byte[] expected = program.LogSince(mark, "read 00 52").Select((l, i) => Payload(l, i < 3 ? 30 : 22)).SelectMany(b => b).ToArray();
             Assert.Equal(expected, File.ReadAllBytes(Sp6Program.BinFile).Take(112).ToArray());
-            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
@@ -79,7 +77,6 @@ namespace SP6.Tests
         [Fact]
         public void GainRegister_IsWrittenAndReadBack()
         {
-            program.ShowWindow();
             program.Ui(() =>
             {
                 program.Get<NumericUpDown>("num_Gain_Addr").Value = 0x79;
@@ -96,31 +93,26 @@ namespace SP6.Tests
             program.Ui(() => program.Get<NumericUpDown>("num_Gain_Data").Value = 0x1E);
             program.Click("bn_Gain_Exe");
             Sp6Program.Wait(() => program.Lines("listBox2").Contains("Value(Hex) : 0x1e   (30)"), "the register back");
-            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
         public void ObjectModeButtons_CloseTheShutter_AndListTheProcesses()
         {
-            program.ShowWindow();
             int mark = program.Mark();
             program.Click("bn_TwoObjectMode");
             Assert.StartsWith("write 00 55 00 00", program.WaitLog(mark, "write 00 55"));
             program.Ui(() => program.Get<ListView>("listView1").Items.Clear());
             program.Click("bn_OneObjectMode");
             Assert.Contains(System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), program.Ui(() => program.Get<ListView>("listView1").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList()));
-            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
         public void Clear_EmptiesTheLogAndTheProgress()
         {
-            program.ShowWindow();
             program.Ui(() => program.Get<ProgressBar>("progressBar1").Value = 10);
             program.Click("bn_clear");
             Assert.Empty(program.Lines("listBox2"));
             Assert.Equal("0 %", program.Ui(() => program.Get<Label>("label_ProgressBarData").Text));
-            program.Click("bn_FileName_List_Exit");
         }
 
         [Fact]
@@ -165,10 +157,8 @@ namespace SP6.Tests
             string started = Path.Combine(program.Folder, "lightpen-started");
             File.WriteAllText(exe, "#!/bin/sh\ntouch '" + started + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x '" + exe + "'").WaitForExit();
-            program.ShowWindow();
             program.Click("ExecuteLightPenIII");
             Sp6Program.Wait(() => File.Exists(started), "LightPenIII started");
-            program.Click("bn_FileName_List_Exit");
             File.Delete(exe);
         }
     }

@@ -47,7 +47,6 @@ namespace SP6.Tests
         [Fact]
         public void NoReceiver_ShowsOffLine_AndLocksTheMenu_UntilReload()
         {
-            program.ShowWindow();
             Environment.SetEnvironmentVariable("SP6_DONGLE", "none");
             program.Click("btn_reload");
             Assert.Equal(0, program.Ui(() => program.Get<ComboBox>("VID_List").Items.Count));
@@ -58,7 +57,6 @@ namespace SP6.Tests
             int mark = program.Mark();
             program.Click("btn_reload");
             program.WaitLog(mark, "read 00 59");
-            program.Click("bn_FileName_List_Exit");
             Assert.True(program.Get<bool>("USB_Device_OnLine_Is"));
             program.Call("Menu_Status", 3);
         }
