@@ -109,7 +109,8 @@ namespace SP6.Tests
             Assert.Single(program.LogSince(mark, "write 00 55 00 00"));
             Func<string[]> defaults = () => program.Log().Skip(mark).SkipWhile(l => !l.StartsWith("write 00 43")).Where(l => l.StartsWith("write 00 67 00")).Select(l => l.Substring(15, 5)).ToArray();
             Sp6Program.Wait(() => defaults().Length == 9, "the default camera registers", 8000);
-            Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 1E", "74 2A", "84 44", "85 01", "93 01" }, defaults());
+            string noise = program.LogSince(mark, "read 00 67 01 79").First().Substring(17, 2);
+            Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 " + noise, "74 2A", "84 44", "85 01", "93 01" }, defaults());
 
             Calibrate("Menu_Calibration_Manual", 192, 108, 1728, 108, 192, 972, 1728, 972);
             Receiver_Version("85");
