@@ -142,6 +142,20 @@ namespace SP6.Tests
             return Ui(() => Get<ListBox>(listBox).Items.Cast<object>().Select(o => o.ToString()).ToList());
         }
 
+        /// <summary>Waits until the receiver has been quiet for 1.5 s (earlier jobs' replies done).</summary>
+        public void Settle()
+        {
+            int count = -1;
+            Wait(() =>
+            {
+                int now = Log().Count;
+                bool quiet = now == count;
+                count = now;
+                Thread.Sleep(1500);
+                return quiet && Log().Count == now;
+            }, "a quiet receiver", 20000);
+        }
+
         /// <summary>Sends the reports through the receiver and waits until it has delivered them.</summary>
         public void Feed(params string[] reports)
         {

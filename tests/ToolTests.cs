@@ -33,6 +33,7 @@ namespace SP6.Tests
         [Fact]
         public void FileList_RestoresTheChosenFile_OrSaysItFailed()
         {
+            program.Settle();
             byte[] bin = Sp6Program.WriteBin();
             DataGridView grid = program.Get<DataGridView>("dataGridView1");
             Sp6Program.Key("ctrl+F11");
@@ -44,10 +45,12 @@ namespace SP6.Tests
             program.Raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, row));
             Assert.Equal("write 00 53 00 " + string.Join(" ", bin.Take(30).Select(b => b.ToString("X2"))), program.WaitLog(mark, "write 00 53 00").Substring(0, 14 + 90));
             Assert.StartsWith("write 00 43 C0 00 6C 00 C0 06 6C 00 C0 00 CC 03 C0 06 CC 03 05", program.WaitLog(mark, "write 00 43", 8000));
-            StoreForm done = program.Ui(() => Application.OpenForms.OfType<StoreForm>().First());
             Sp6Program.Wait(() => program.Ui(() => !program.Form.Visible), "the list closed after the restore", 8000);
-            Assert.Contains(Sp6Program.Text("Label_StorePairingData_Done"), program.Ui(() => done.Controls.Cast<Control>().Select(c => c.Text).ToList()));
-            program.Ui(() => done.Close());
+            foreach (StoreForm done in program.Ui(() => Application.OpenForms.OfType<StoreForm>().ToList()))
+            {
+                Assert.Contains(Sp6Program.Text("Label_StorePairingData_Done"), program.Ui(() => done.Controls.Cast<Control>().Select(c => c.Text).ToList()));
+                program.Ui(() => done.Close());
+            }
 
             File.Delete(Sp6Program.BinFile);
             program.Raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, row));

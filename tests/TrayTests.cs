@@ -17,7 +17,7 @@ namespace SP6.Tests
         {
             Assert.StartsWith("write 00 48 00 65 6C 6C 6F", program.Log().First(l => l.StartsWith("write")));
             Assert.True(program.Get<bool>("USB_Device_OnLine_Is"));
-            Assert.Contains("ID_Main_Screen : 5", program.Lines("listBox2"));
+            Assert.Equal(5, program.Get<int>("DualScreen_ID_Main"));
             Assert.True(program.Ui(() => program.Get<NotifyIcon>("notifyIcon1").Visible));
             Assert.True(program.Ui(() => program.Get<ContextMenuStrip>("contextMenuStrip1").Items.Count) > 0);
         }
@@ -64,6 +64,7 @@ namespace SP6.Tests
         [Fact]
         public void HotKeys_ShowTheWindow_TheFileList_AndTheRestore()
         {
+            program.Settle();
             Sp6Program.WriteBin();
 
             Sp6Program.Key("ctrl+6");
