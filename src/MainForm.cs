@@ -616,7 +616,15 @@ namespace SP3connector
             foreach (Process p in pro)
             {
                 ListViewItem item = new ListViewItem();
-                item.Text = p.ProcessName;
+                try
+                {
+                    item.Text = p.ProcessName;
+                }
+                catch (InvalidOperationException)
+                {
+                    // The process exited after the listing: it is skipped.
+                    continue;
+                }
                 item.SubItems.Add(p.Id.ToString());
 
                 this.listView1.Items.Add(item);
@@ -625,9 +633,9 @@ namespace SP3connector
                 {
                     //杀死进程  
                     int id_SPdriver = Convert.ToInt32(p.Id.ToString());
-                    // The process is looked up again by id. If it exited after the scan,
-                    // GetProcessById throws ArgumentException, and Kill can throw too; nothing
-                    // here catches either, so the loop stops there.
+                    // The process is looked up again by id. A process that exited before its
+                    // name was read is skipped above; if it exits between that read and this
+                    // lookup, GetProcessById throws ArgumentException, and Kill can throw too.
                     Process ps = Process.GetProcessById(id_SPdriver);
                     ps.Kill();
                     // Waits at most one second; the loop moves on even if the process has not
