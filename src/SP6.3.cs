@@ -563,9 +563,11 @@ namespace SP3connector
                 Cursor.Show();
 
                 this.AutoCalibration_Shutter(0);
-                // Stopping the timer keeps further ticks from running the state machine after the
-                // form is disposed.
+                // Stopping the timer and clearing the time-up flag keep later ticks (the timer is
+                // started again by other jobs) from running the state machine after the form is
+                // disposed.
                 this.nRF_Timer.Stop();
+                this.AutoCalibration_TimeUp_Is = false;
                 Cursor.Position = new Point((int)(this.screenWidth - (this.screenWidth * 0.2)), (int)(this.screenHeight - (this.screenHeight * 0.2)));
                 Cursor.Show();
                 this.AutoCalibrationState = 0;
@@ -581,6 +583,7 @@ namespace SP3connector
                 this.nRF_AutoCalibration_Form.Close();
                 this.nRF_AutoCalibration_Form.Dispose();
                 this.listBox2.Items.Insert(0," Auto Calibration Process : Stop ");
+                this.Send_Message_LightPenIII_ShowToolBar();
                 // The failure count is reset, so the next calibration starts again with the first
                 // parameter set.
                 this.AutoC_Fail_Count = 0;

@@ -260,6 +260,8 @@ namespace SP3connector
             Msg_PreWindow_Start = LangStr.GetString("Msg_PreWindow_Start");
             Msg_PreviewWindow_CloseSlider = LangStr.GetString("Msg_PreviewWindow_CloseSlider");
             Menu_Status(0);
+            str_Program_Name_Title = "SP6 Driver";
+            str_Version_buildate = "Version. 6.10.2";
             Setting_Model_Parameter();
 
             HotKey.RegKey(this.Handle, 101, Win32Api.MOD_CONTROL, Keys.F10);
@@ -347,6 +349,10 @@ namespace SP3connector
                 switch (m.WParam.ToInt32())
                 {
                     case 101:
+                        if (!nRF_SP6_Wireless_Model_Is)
+                        {
+                            break;
+                        }
                         Show_Form_Layout(1);
                         Show_This_Form();
                         bn_WriteStorePairingCode_Click(null, null);
@@ -437,6 +443,8 @@ namespace SP3connector
                         notifyIcon1.Icon.Dispose();
                     }
                     notifyIcon1.Icon = new Icon(this.GetType(), "SP6_On-Line.ico");
+                    Menu_Status(3);
+                    Menu_Status(2);
                 }
             }
             Win32Api.SetupDiDestroyDeviceInfoList(DeviceInfoSet);

@@ -515,9 +515,8 @@ namespace SP3connector
                 RegistryKey rk = Registry.CurrentUser;
                 if (StartUp.Checked == true)
                 {
-                    // OpenSubKey returns null if the key is missing, in which case the next line
-                    // throws and the handler rethrows it.
-                    RegistryKey rk1 = rk.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                    // CreateSubKey opens the key for writing, and creates it if it is missing.
+                    RegistryKey rk1 = rk.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
                     {
                         // The value is written under "SP6 Driver" but removed below under
                         // str_Program_Name_Title; both names must match for unchecking to remove

@@ -912,6 +912,8 @@ namespace SP3connector
                     else
                     {
                         Show_Form_Layout(0);
+                        Menu_Status(3);
+                        Menu_Status(2);
                         StoreFormMessage = 1;
                         StoreForm storeFormForm = new StoreForm();
 

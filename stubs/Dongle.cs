@@ -54,7 +54,8 @@ namespace SP3connector
         {
             string dongle = Environment.GetEnvironmentVariable("SP6_DONGLE");
             string v = Environment.GetEnvironmentVariable("SP6_DONGLE_VERSION");
-            Present = dongle != "none";
+            // A path is the receiver plugged in while it exists: create it to attach, delete it to remove.
+            Present = dongle != "none" && (string.IsNullOrEmpty(dongle) || File.Exists(dongle));
             feedPath = string.IsNullOrEmpty(dongle) || !Present ? null : dongle;
             ReportLength = Environment.GetEnvironmentVariable("SP6_DONGLE_REPORT") == "11" ? 11 : 33;
             version = string.IsNullOrEmpty(v) ? (byte)0x85 : Convert.ToByte(v, 16);

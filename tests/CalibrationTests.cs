@@ -23,7 +23,7 @@ namespace SP6.Tests
         private string Calibrate(string menu, params int[] points)
         {
             int mark = program.Mark();
-            program.Click(menu);
+            program.Choose(menu);
             for (int i = 0; i < 4; i++)
                 program.Feed("+600 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]), "+15 " + Sp6Program.Pen(points[2 * i], points[2 * i + 1]));
             return Written(mark);
@@ -71,7 +71,7 @@ namespace SP6.Tests
         public void Escape_StopsTheCalibration_WithoutWritingIt()
         {
             int mark = program.Mark();
-            program.Click("Menu_Calibration");
+            program.Choose("Menu_Calibration");
             program.Feed("+300 " + Sp6Program.Pen(400, 200), "+600 " + Sp6Program.Pen(1500, 200));
             Sp6Program.Wait(() => program.Get<int>("ManualCalibrationState") == 2, "two taps");
             program.Raise(program.Get<Form>("ManualCalibrationForm"), "OnKeyDown", new KeyEventArgs(Keys.Escape));
@@ -81,10 +81,16 @@ namespace SP6.Tests
             Assert.Equal(960f, Warp(960, 540).X, 2);
         }
 
-        /// <summary>Re-detects the receiver with another version byte and waits for its answer.</summary>
+        /// <summary>
+        /// Re-detects the receiver with another version byte. The first Reload reads the version;
+        /// the second unlocks the calibration entry that this version shows.
+        /// </summary>
         private void Receiver_Version(string version)
         {
             Environment.SetEnvironmentVariable("SP6_DONGLE_VERSION", version);
+            program.Click("bn_clear");
+            program.Click("btn_reload");
+            Sp6Program.Wait(() => program.Lines("listBox2").Contains("SP6 USB Dongle, Version. " + version[0] + "." + version[1]), "the receiver's version");
             int mark = program.Mark();
             program.Click("btn_reload");
             program.WaitLog(mark, "read 00 59");
@@ -96,7 +102,7 @@ namespace SP6.Tests
         {
             Receiver_Version("96");
             int mark = program.Mark();
-            program.Click("Menu_Calibration_Auto");
+            program.Choose("Menu_Calibration_Auto");
             Assert.Equal(new[] { "75 07", "76 07", "77 03", "AC 0F", "79 14", "74 2A", "84 44", "85 01", "93 01" },
                 program.LogSince(mark, "write 00 67 00").Select(l => l.Substring(15, 5)));
             program.WaitLog(mark, "write 00 55 01 00");
@@ -114,7 +120,21 @@ namespace SP6.Tests
 
             Calibrate("Menu_Calibration_Manual", 192, 108, 1728, 108, 192, 972, 1728, 972);
             Receiver_Version("85");
-            program.Call("Menu_Status", 3);
+        }
+
+        [Fact]
+        public void AutoCalibration_StoppedWithEscape_ShowsTheToolbar_AndAManualOneStillCompletes()
+        {
+            Receiver_Version("96");
+            int mark = program.Mark();
+            program.Choose("Menu_Calibration_Auto");
+            program.WaitLog(mark, "write 00 55 01 00");
+            program.Raise(program.Get<Form>("nRF_AutoCalibration_Form"), "OnKeyDown", new KeyEventArgs(Keys.Escape));
+            Assert.Equal("message LightPenIII 1131 0 0", program.LogSince(mark, "message").Last());
+
+            Calibrate("Menu_Calibration_Manual", 192, 108, 1728, 108, 192, 972, 1728, 972);
+            Receiver_Version("85");
+            Assert.True(program.Ui(() => program.Form.IsHandleCreated && !program.Form.IsDisposed));
         }
     }
 }

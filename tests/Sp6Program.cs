@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using SP3connector;
 using Xunit;
@@ -34,7 +35,7 @@ namespace SP6.Tests
         }
 
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "sp6-tests-" + Process.GetCurrentProcess().Id);
-        public string FeedFile;
+        public readonly string FeedFile;
         public readonly string LogFile;
         public readonly SP3connector.SP6 Form;
 
@@ -47,6 +48,7 @@ namespace SP6.Tests
             File.WriteAllText(LogFile, "");
             Environment.SetEnvironmentVariable("SP6_DONGLE", FeedFile);
             Environment.SetEnvironmentVariable("SP6_DONGLE_LOG", LogFile);
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(typeof(SP3connector.SP6).Assembly.Location)); // its own folder, as README starts it
             SP3connector.SP6 form = null;
             Thread ui = new Thread(() =>
             {
@@ -115,14 +117,6 @@ namespace SP6.Tests
         {
             Wait(() => LogSince(mark, prefix).Count > 0, "log line " + prefix, ms);
             return LogSince(mark, prefix)[0];
-        }
-
-        /// <summary>Points the receiver at a fresh input file (it reads a new path from its start).</summary>
-        public void NewFeed()
-        {
-            FeedFile = Path.Combine(Folder, "pen" + Guid.NewGuid().ToString("N"));
-            File.WriteAllText(FeedFile, "");
-            Environment.SetEnvironmentVariable("SP6_DONGLE", FeedFile);
         }
 
         /// <summary>Presses keys on the X display.</summary>
@@ -194,14 +188,19 @@ namespace SP6.Tests
             return string.Format("00 50 {0:X2} {1:X2} {2:X2} {3:X2} FF FF FF FF FF FF FF FF FF FF FF FF", x & 0xFF, x >> 8, y & 0xFF, y >> 8);
         }
 
+        /// <summary>Runs the work on the UI thread; fails where the program no longer answers.</summary>
         public T Ui<T>(Func<T> work)
         {
-            return (T)Form.Invoke(work);
+            if (!Form.InvokeRequired)
+                return work();
+            Task<object> call = Task.Run(() => Form.Invoke(work));
+            Assert.True(call.Wait(20000), "the program answers");
+            return (T)call.Result;
         }
 
         public void Ui(Action work)
         {
-            Form.Invoke(work);
+            Ui<object>(() => { work(); return null; });
         }
 
         public T Get<T>(string name)
@@ -227,6 +226,14 @@ namespace SP6.Tests
                 Ui(() => ((ToolStripItem)item).PerformClick());
             else
                 Raise(item, "OnClick", EventArgs.Empty);
+        }
+
+        /// <summary>Opens the tray menu with a click on the icon, as a user does, and clicks the item.</summary>
+        public void Choose(string item)
+        {
+            Raise(Get<NotifyIcon>("notifyIcon1"), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            Click(item);
+            Ui(() => Get<ContextMenuStrip>("contextMenuStrip1").Close());
         }
 
         /// <summary>Raises an event of a control as Windows Forms does, through its On... method.</summary>

@@ -74,7 +74,7 @@ namespace SP6.Tests
             Assert.False(program.Ui(() => Application.OpenForms.OfType<PreviewForm>().Any()));
             Assert.True(program.Ui(() => program.Get<ContextMenuStrip>("contextMenuStrip1").Enabled));
             program.WaitLog(mark, "read 00 59");
-            program.Call("Menu_Status", 3);
+            Assert.True(program.Ui(() => program.Get<ToolStripMenuItem>("Menu_Calibration").Enabled));
         }
 
         [Fact]
@@ -130,27 +130,24 @@ namespace SP6.Tests
             Assert.True(program.Ui(() => program.Get<ToolStripMenuItem>("Menu_PreviewPosition").Available));
 
             program.Ui(() => program.Get<CheckBox>("checkBox_model_IK2").Checked = false);
-            program.Ui(() => program.Get<CheckBox>("checkBox_model_Lorvolin").Checked = false);
-            Assert.StartsWith("write 00 57 57 00", program.LogSince(mark, "write 00 57 57").Last());
+            program.Ui(() => program.Get<CheckBox>("checkBox_model_Jaltavel").Checked = true);
+            Assert.False(program.Ui(() => program.Get<CheckBox>("checkBox_model_Lorvolin").Checked));
+            Assert.StartsWith("write 00 57 57 20", program.LogSince(mark, "write 00 57 57").Last());
             Assert.Equal("SP6 Driver", program.Ui(() => program.Get<NotifyIcon>("notifyIcon1").Text));
+            program.Ui(() => program.Get<CheckBox>("checkBox_model_Jaltavel").Checked = false);
+            Assert.StartsWith("write 00 57 57 00", program.LogSince(mark, "write 00 57 57").Last());
         }
 
         [Fact]
         public void StartWithWindows_AddsAndRemovesTheRunEntry()
         {
-            RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
-            program.Ui(() => program.Get<CheckBox>("checkBox_model_IK2").Checked = true);
-            program.Ui(() => program.Get<CheckBox>("checkBox_model_IK2").Checked = false);
-            string exe = Path.Combine(Directory.GetCurrentDirectory(), "SP6 Driver.exe");
-            File.WriteAllText(exe, "");
+            const string Run = @"Software\Microsoft\Windows\CurrentVersion\Run";
             CheckBox startUp = program.Get<CheckBox>("StartUp");
-
             program.Raise(startUp, "OnClick", EventArgs.Empty);
             Assert.True(program.Ui(() => startUp.Checked));
-            Assert.Equal(Application.ExecutablePath, run.GetValue("SP6 Driver"));
+            Assert.Equal(Application.ExecutablePath, Registry.CurrentUser.OpenSubKey(Run).GetValue("SP6 Driver"));
             program.Raise(startUp, "OnClick", EventArgs.Empty);
-            Assert.Null(run.GetValue("SP6 Driver"));
-            File.Delete(exe);
+            Assert.Null(Registry.CurrentUser.OpenSubKey(Run).GetValue("SP6 Driver"));
         }
 
         [Fact]

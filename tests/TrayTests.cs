@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
@@ -39,7 +41,10 @@ namespace SP6.Tests
         {
             About_Dlg about = program.Open<About_Dlg>(() => program.Get<ToolStripMenuItem>("Menu_About").PerformClick());
             Assert.False(program.Ui(() => program.Get<ContextMenuStrip>("contextMenuStrip1").Enabled));
-            Assert.Contains(program.Ui(() => about.Controls.Cast<Control>().Select(c => c.Text).ToList()), t => t.Contains("SP6 USB Dongle, Version. 8.5"));
+            List<string> lines = program.Ui(() => about.Controls.Cast<Control>().Select(c => c.Text).ToList());
+            Assert.Equal("SP6 Driver", lines[0]);
+            Assert.StartsWith("Version. 6.10.2", lines[1]);
+            Assert.Contains("SP6 USB Dongle, Version. 8.5", lines[2]);
             program.Ui(() => about.Close());
             Sp6Program.Wait(() => program.Ui(() => program.Get<ContextMenuStrip>("contextMenuStrip1").Enabled), "the menu back");
         }
@@ -47,18 +52,19 @@ namespace SP6.Tests
         [Fact]
         public void NoReceiver_ShowsOffLine_AndLocksTheMenu_UntilReload()
         {
-            Environment.SetEnvironmentVariable("SP6_DONGLE", "none");
+            program.Settle();
+            File.Delete(program.FeedFile);
             program.Click("btn_reload");
             Assert.Equal(0, program.Ui(() => program.Get<ComboBox>("VID_List").Items.Count));
             Assert.False(program.Get<bool>("USB_Device_OnLine_Is"));
             Assert.False(program.Ui(() => program.Get<ToolStripMenuItem>("Menu_Calibration").Enabled));
 
-            program.NewFeed();
+            File.WriteAllText(program.FeedFile, "");
             int mark = program.Mark();
             program.Click("btn_reload");
             program.WaitLog(mark, "read 00 59");
             Assert.True(program.Get<bool>("USB_Device_OnLine_Is"));
-            program.Call("Menu_Status", 3);
+            Assert.True(program.Ui(() => program.Get<ToolStripMenuItem>("Menu_Calibration").Enabled));
         }
 
         [Fact]
@@ -84,6 +90,27 @@ namespace SP6.Tests
             Sp6Program.Wait(() => program.Ui(() => !program.Form.Visible), "the window hidden again", 8000);
             foreach (StoreForm store in program.Ui(() => Application.OpenForms.OfType<StoreForm>().ToList()))
                 program.Ui(() => store.Close());
+
+            program.Settle();
+            File.Delete(Sp6Program.BinFile);
+            Sp6Program.Key("ctrl+F10");
+            StoreForm failed = null;
+            Sp6Program.Wait(() => (failed = program.Ui(() => Application.OpenForms.OfType<StoreForm>().FirstOrDefault())) != null, "the notice");
+            Assert.Contains(Sp6Program.Text("Label_StorePairingData_Fail"), program.Ui(() => failed.Controls.Cast<Control>().Select(c => c.Text).ToList()));
+            program.Ui(() => failed.Close());
+            Assert.True(program.Ui(() => program.Get<ToolStripMenuItem>("Menu_Calibration").Enabled && program.Get<ToolStripMenuItem>("Menu_Setting").Enabled));
+
+            Environment.SetEnvironmentVariable("SP6_DONGLE_WIRED", "1");
+            mark = program.Mark();
+            program.Click("btn_reload");
+            program.WaitLog(mark, "read 00 59");
+            Sp6Program.Key("ctrl+F10");
+            program.WaitLog(mark, "hotkey 101");
+            Assert.False(program.Ui(() => program.Form.Visible));
+            Environment.SetEnvironmentVariable("SP6_DONGLE_WIRED", null);
+            mark = program.Mark();
+            program.Click("btn_reload");
+            program.WaitLog(mark, "read 00 59");
         }
 
         [Fact]
