@@ -40,11 +40,16 @@ namespace SP3connector
                     // Byte 0 is the HID report ID, 0 for a device without numbered reports; the
                     // shutter index goes in byte 2.
                     byte[] WriteBuffer_S ={ 0x00, 0x55, Sutter_Index, 0x00 };
+                    // Padded with zeros to the device's report length, the length written below.
+                    Array.Resize(ref WriteBuffer_S, OpenCapabilities.OutputReportByteLength);
 
-                    Win32Api.WriteFile(this.OpenHIDHandle, WriteBuffer_S, OpenCapabilities.OutputReportByteLength, out BytesWritten, IntPtr.Zero);
+                    if (!Win32Api.WriteFile(this.OpenHIDHandle, WriteBuffer_S, OpenCapabilities.OutputReportByteLength, out BytesWritten, IntPtr.Zero))
+                    {
+                        return;
+                    }
 
-                    // Only 0 is logged as off; any other index is logged as on, in two hex digits,
-                    // e.g. 1 as "01".
+                    // A failed write is not logged. Only 0 is logged as off; any other index is
+                    // logged as on, in two hex digits, e.g. 1 as "01".
                     if (Sutter_Index == 0)
                     {
                         // Log lines go in at index 0, so the newest is on top.

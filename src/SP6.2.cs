@@ -508,9 +508,6 @@ namespace SP3connector
 
                 nRF_PreviewWindow_Form.Controls.Add(Go_R1);
                 nRF_PreviewWindow_Form.Controls.Add(Go_R2); // register picture in Form Window
-                // This adds a second KeyDown handler to the same form, so one Escape press runs
-                // nRF_PreviewWindow_Form_KeyDown once for each registration.
-                nRF_PreviewWindow_Form.KeyDown += new KeyEventHandler(nRF_PreviewWindow_Form_KeyDown);
 
                 // Preview_Go_Status chooses one of four command bytes. Any value other than 0, 1
                 // or 2 uses the last one.
@@ -560,6 +557,9 @@ namespace SP3connector
                 g.DrawLine(redOutsidePen, sptC2_x, sptC2_y, sptC4_x, sptC4_y);
                 g.DrawLine(redOutsidePen, sptC4_x, sptC4_y, sptC3_x, sptC3_y);
                 g.DrawLine(redOutsidePen, sptC3_x, sptC3_y, sptC1_x, sptC1_y);
+                g.Dispose();
+                whiteOutsidePen.Dispose();
+                redOutsidePen.Dispose();
             }
             catch (Exception e)
             {

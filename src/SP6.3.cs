@@ -461,6 +461,8 @@ namespace SP3connector
                 Graphics graphics = this.nRF_AutoCalibration_Form.CreateGraphics();
                 SolidBrush brush = new SolidBrush(Color.FromArgb(0xff, 0xff, 0xff));
                 graphics.FillEllipse(brush, pos_X, pos_Y, 80, 80);
+                graphics.Dispose();
+                brush.Dispose();
             }
             catch (Exception exception)
             {
@@ -480,6 +482,8 @@ namespace SP3connector
                 graphics.FillEllipse(brush, pos_X2, pos_Y2, int_AutoC_Circle_radius*2, int_AutoC_Circle_radius *2);
                 graphics.FillEllipse(brush, pos_X3, pos_Y3, int_AutoC_Circle_radius *2, int_AutoC_Circle_radius *2);
                 graphics.FillEllipse(brush, pos_X4, pos_Y4, int_AutoC_Circle_radius *2, int_AutoC_Circle_radius *2);
+                graphics.Dispose();
+                brush.Dispose();
             }
             catch (Exception exception)
             {
@@ -507,6 +511,8 @@ namespace SP3connector
                 graphics.FillEllipse(brush, (int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + circleRadius)), ((int)(((float)this.screenHeight) * this.calibrationMargin)) - circleRadius , circleDiameter, circleDiameter );
                 graphics.FillEllipse(brush, (int)(this.screenWidth * this.calibrationMargin - circleRadius ), (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + circleRadius)), circleDiameter, circleDiameter );
                 graphics.FillEllipse(brush, (int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + circleRadius)), (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + circleRadius)), circleDiameter, circleDiameter);
+                graphics.Dispose();
+                brush.Dispose();
                 Thread.Sleep(800);
                 this.nRF_AutoCalibration_Form.BackColor = Color.FromArgb(0, 0, 0);
             }
@@ -528,6 +534,9 @@ namespace SP3connector
                 // 353 * 2 = 706 (0x2c2) wide and 218 * 2 = 436 (0x1b4) high.
                 graphics.DrawRectangle(pen, (int)((this.screenWidth / 2f) - 353f), (int)((this.screenHeight / 2f) - 218f), 0x2c2, 0x1b4);
                 graphics.DrawRectangle(pen2, (int)cmosX, (int)cmosY, 3, 3);
+                graphics.Dispose();
+                pen.Dispose();
+                pen2.Dispose();
             }
             catch (Exception exception)
             {

@@ -87,6 +87,9 @@ namespace SP3connector
                     Red_PointX[PrePosition_index] = (int)cmosX;
                     Red_PointY[PrePosition_index] = (int)cmosY;
                 }
+                g.Dispose();
+                foreach (Pen pen in new[] { vPen, vPen_01, _PenWhite, _PenGreen, _PenRed, _PenB, _PenY, _Pen01, _Pen02, _Pen03, _Pen04, _Pen05, _Pen06, _Pen07, _Pen08, _Pen09 })
+                    pen.Dispose();
             }
             catch (Exception ex) { throw ex; }
         }
@@ -252,6 +255,9 @@ namespace SP3connector
                     g.DrawLine(vPen_01, (int)(screenWidth / 2), (int)(screenHeight / 2 - 216), (int)(screenWidth / 2), (int)(screenHeight / 2 + 216));
                     g.DrawLine(vPen_01, (int)(screenWidth / 2 - 351), (int)(screenHeight / 2), (int)(screenWidth / 2 + 351), (int)(screenHeight / 2));
                 }
+                g.Dispose();
+                foreach (Pen pen in new[] { vPen, vPen_01, _PenGreen, _PenRed, _PenB, _PenY, _Pen01, _Pen02, _Pen03, _Pen04, _Pen05, _Pen06, _Pen07, _Pen08, _Pen09 })
+                    pen.Dispose();
             }
             catch (Exception ex) { throw ex; }
         }
@@ -436,6 +442,9 @@ namespace SP3connector
                         Src2Y = Pen2Y;
                         break;
                 }
+                g.Dispose();
+                _RedPen.Dispose();
+                _GreenPen.Dispose();
             }
             catch (Exception ex) { throw ex; }
         }

@@ -462,9 +462,9 @@ namespace SP3connector
 					// The last byte carries the model sum, plus one for touch mode. For example,
 					// the P model in touch mode sends 64 + 1 = 65, and in mouse mode it sends 64.
 					lpBuffer[3] = (byte)Get_model_parameter;
-					// The write length comes from the device's output report size, not from the
-					// buffer length. If that report size is larger than 4 bytes, WriteFile would
-					// read past the end of the buffer.
+					// The buffer is padded with zeros to the device's output report size, the
+					// length written.
+					Array.Resize(ref lpBuffer, OpenCapabilities.OutputReportByteLength);
 					Win32Api.WriteFile(OpenHIDHandle, lpBuffer, OpenCapabilities.OutputReportByteLength, out numBytesWritten, IntPtr.Zero);
 					// This waits 300 ms so the device can apply the mode before the next HID
 					// command. It blocks the UI thread for that time.
@@ -493,6 +493,7 @@ namespace SP3connector
 						82,
 						0
 					};
+					Array.Resize(ref buffer, OpenCapabilities.OutputReportByteLength);
 					Win32Api.WriteFile(OpenHIDHandle, buffer, OpenCapabilities.OutputReportByteLength, out numBytesWritten, IntPtr.Zero);
 					// This only sends the query. The device's reply is not read in this method.
 					listBox2.Items.Insert(0, "> Get : Mouse Mode or Touch Mode ---");

@@ -143,9 +143,15 @@ namespace SP3connector
                 frontendGraphics.FillRectangle(sb, 1, 1, 710 - 4, 440 - 4);
                 frontendGraphics.DrawRectangle(p1, 1, 1, 710 - 3, 440 - 3);
                 frontendGraphics.DrawRectangle(p2, (int)cmosX, (int)cmosY, 3, 3);
+                frontendGraphics.Dispose();
+                p1.Dispose();
+                p2.Dispose();
+                sb.Dispose();
 
+                Image oldImage = previewDialog.pictureBox1.Image;
                 previewDialog.pictureBox1.Image = (Image)frontendBitmap1;
                 previewDialog.pictureBox1.Refresh();
+                if (oldImage != null) oldImage.Dispose();
 
             }
             catch (Exception ex)
@@ -190,8 +196,12 @@ namespace SP3connector
             for (m = 0; m < WIDTH; )
             {
                 // A synchronous ReadFile of one 64-byte input report into buffer2. Stale bytes
-                // stay in the buffer if fewer bytes are read.
-                Win32Api.ReadFile(OpenHIDHandle, buffer2, 64, out num2, ref overlap);
+                // stay in the buffer if fewer bytes are read; a failed read ends the frame.
+                if (!Win32Api.ReadFile(OpenHIDHandle, buffer2, 64, out num2, ref overlap))
+                {
+                    shrunkImage.Dispose();
+                    return;
+                }
 
                 if (buffer2[0] == 4)
                 {
@@ -219,8 +229,10 @@ namespace SP3connector
             // Rotating 180 degrees and then flipping on X amounts to a vertical flip. This undoes
             // the bottom-up fill order used above.
             shrunkImage.RotateFlip(RotateFlipType.Rotate180FlipX);
+            Image oldImage = previewDialog.pictureBox1.Image;
             previewDialog.pictureBox1.Image = (Image)shrunkImage;
             previewDialog.pictureBox1.Refresh();
+            if (oldImage != null) oldImage.Dispose();
         }
         protected override CreateParams CreateParams
         {
@@ -281,9 +293,10 @@ namespace SP3connector
                     ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
                     UInt32 byteswritten = 0;
                     byte[] HID_Data = { 0, 0x48, 0x00, 0x65, 0x6c, 0x6c, 0x6f };
-                    // Byte 2 of the fixed pattern is replaced by the caller's index. The write
-                    // length is the device's report length, not the array length.
+                    // Byte 2 of the fixed pattern is replaced by the caller's index. The array is
+                    // padded with zeros to the device's report length, the length written.
                     HID_Data[2] = Hello_Index;
+                    Array.Resize(ref HID_Data, OpenCapabilities.OutputReportByteLength);
                     Win32Api.WriteFile(OpenHIDHandle, HID_Data, OpenCapabilities.OutputReportByteLength, out byteswritten, IntPtr.Zero);
                 }
             }
@@ -331,9 +344,10 @@ namespace SP3connector
                     this.VID_List.SelectedIndex = 0;
                     ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
                     UInt32 byteswritten = 0;
-                    // The write length comes from OutputReportByteLength, which can be longer than
-                    // this 7-byte array.
+                    // The 7-byte pattern is padded with zeros to OutputReportByteLength, the
+                    // length written.
                     byte[] HID_Data = { 0, 0x4b, 0x4b, 0x4b, 0x4b, 0x4b, 0x4b };
+                    Array.Resize(ref HID_Data, OpenCapabilities.OutputReportByteLength);
                     Win32Api.WriteFile(OpenHIDHandle, HID_Data, OpenCapabilities.OutputReportByteLength, out byteswritten, IntPtr.Zero);
                 }
             }
@@ -355,6 +369,7 @@ namespace SP3connector
                     // Same as nRF_Hello but with its own command byte and pattern. Byte 2 carries
                     // the index.
                     HID_Data[2] = hELLO_Ext_Index;
+                    Array.Resize(ref HID_Data, OpenCapabilities.OutputReportByteLength);
                     Win32Api.WriteFile(OpenHIDHandle, HID_Data, OpenCapabilities.OutputReportByteLength, out byteswritten, IntPtr.Zero);
                 }
             }
@@ -385,6 +400,7 @@ namespace SP3connector
                     warning.Label_Warning.Text = Msg_CalibrationFinish;
                     warning.Label_Warning.Location = new Point((warning.Width - warning.Label_Warning.Width) / 2, warning.Height / 3);
                     warning.ShowDialog();
+                    warning.Dispose();
                 }
                 int screenWidth, screenHeight;
                 screenWidth = Screen.PrimaryScreen.Bounds.Width;

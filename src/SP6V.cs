@@ -1086,10 +1086,9 @@ namespace SP3connector
                             {
                                 Point_Outside_GetReadyToSendMessage = false;
                                 Timer_Chk_Point.Enabled = false;
-                                // Points are clamped to 1 .. size-1 on the left, right and bottom.
-                                // The top is not clamped here. Any edge clamp also moves the
-                                // right-click reference to the screen centre, so holding at an
-                                // edge does not start a right-click.
+                                // Points are clamped to 1 .. size-1 on every edge. Any edge clamp
+                                // also moves the right-click reference to the screen centre, so
+                                // holding at an edge does not start a right-click.
                                 if (x2 <= 0)
                                 {
                                     x2 = 1f;
@@ -1099,6 +1098,11 @@ namespace SP3connector
                                 {
                                     x2 = screenWidth - 1f;
                                     RightKeyCheck_A.X = (screenWidth / 2f);
+                                }
+                                if (y2 <= 0)
+                                {
+                                    y2 = 1f;
+                                    RightKeyCheck_A.Y = (screenHeight / 2f);
                                 }
                                 if (y2 >= screenHeight)
                                 {
@@ -2067,9 +2071,6 @@ namespace SP3connector
 
                                         listBox2.Items.Insert(0, "Pen 1");
 
-                                        // MultiPen_Pen1X/Y are updated only when smoothing is on.
-                                        // With smoothing off, pen 1 keeps its last smoothed value
-                                        // unless the jump check below replaces it.
                                         if (checkBox_smooth.Checked == false)
                                         {
                                             smoothingBuffer[smoothingBufferIndex % 30].X = x2;
@@ -2078,10 +2079,10 @@ namespace SP3connector
                                             PointF pt = getSmoothedCursor(smoothingAmount);
                                             x2 = pt.X;
                                             y2 = pt.Y;
-
-                                            MultiPen_Pen1X = (int)x2;
-                                            MultiPen_Pen1Y = (int)y2;
                                         }
+
+                                        MultiPen_Pen1X = (int)x2;
+                                        MultiPen_Pen1Y = (int)y2;
 
                                         // A jump of 30 pixels or more from the last point restarts
                                         // smoothing, so the ring buffer does not drag the cursor
@@ -3630,7 +3631,7 @@ namespace SP3connector
                                     if (Math.Abs(RightKeyCheck_B.X - x2) <= 1f && Math.Abs(RightKeyCheck_B.Y - y2) <= 1f)
                                     {
                                         bufferW[6] = 0x02;
-                                        System.Windows.Forms.MessageBox.Show("bufferW[6] = " + bufferW[6].ToString());
+                                        listBox2.Items.Insert(0, "bufferW[6] = " + bufferW[6].ToString());
                                     }
                                     else
                                     {

@@ -516,11 +516,9 @@ namespace SP3connector
                 if (StartUp.Checked == true)
                 {
                     // CreateSubKey opens the key for writing, and creates it if it is missing.
-                    RegistryKey rk1 = rk.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
+                    using (RegistryKey rk1 = rk.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run"))
                     {
-                        // The value is written under "SP6 Driver" but removed below under
-                        // str_Program_Name_Title; both names must match for unchecking to remove
-                        // the entry.
+                        // The value is written under "SP6 Driver", the name removed below.
                         if (rk1.GetValue("SP6 Driver") == null)
                         {
                             // Stores Application.ExecutablePath, the path of the running process,
@@ -538,10 +536,11 @@ namespace SP3connector
                 else
                 {
                     RegistryKey rk1 = rk.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                    if (rk1.GetValue(str_Program_Name_Title) != null)
+                    if (rk1.GetValue("SP6 Driver") != null)
                     {
-                       rk1.DeleteValue(str_Program_Name_Title);
+                       rk1.DeleteValue("SP6 Driver");
                     }
+                    rk1.Close();
                     StartUp.Checked = false;
                 }
             }

@@ -722,9 +722,8 @@ namespace SP3connector
                                 
                     downloadFolderPath = downloadFolderPath + textBox1.Text + "SP6_Wireless.bin";
 
-                    // OpenOrCreate writes from the start of the file and does not shorten an
-                    // existing one.
-                    FileStream fileStream = File.Open(downloadFolderPath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                    // Create replaces an existing file, so no bytes of a longer old file remain.
+                    FileStream fileStream = File.Open(downloadFolderPath, FileMode.Create, FileAccess.ReadWrite);
                     BinaryWriter bw = new BinaryWriter(fileStream);
 
                     bw.Write(retrieve_buffer);

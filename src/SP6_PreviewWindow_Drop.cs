@@ -185,6 +185,7 @@ namespace SP3connector
             DetectInterfereForm1.Label_Warning.Location = new Point((DetectInterfereForm1.Width - DetectInterfereForm1.Label_Warning.Width) / 2,
                                                                      DetectInterfereForm1.Height / 3);
             DetectInterfereForm1.ShowDialog();
+            DetectInterfereForm1.Dispose();
         }
 
         #endregion
@@ -667,7 +668,6 @@ namespace SP3connector
                 nRF_PreviewPosition_Form.Controls.Add(Label_bin);
                 Label_bin.Text = "";
 
-                nRF_PreviewPosition_Form.KeyDown += new KeyEventHandler(nRF_PreviewPosition_Form_KeyDown);
                 Get_Four_More_Points_Is = false;
                 PrePosition_index = 0x00;
 

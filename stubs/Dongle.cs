@@ -178,11 +178,11 @@ namespace SP3connector
             Deliver(report);
         }
 
-        /// <summary>WriteFile: zero-pads the report, logs it and answers it.</summary>
+        /// <summary>WriteFile: logs the report and answers it.</summary>
         public static void Write(byte[] data, int count)
         {
             byte[] r = new byte[Math.Max(count, ReportLength)];
-            Array.Copy(data, r, Math.Min(count, data.Length));
+            Array.Copy(data, r, count);
             Log("write " + Hex(r, count));
             bool longLayout = ReportLength == 33;
             lock (sync)

@@ -63,6 +63,12 @@ namespace SP6.Tests
             Assert.Equal(108f, Warp(900, 200).Y, 2);
             Assert.Equal(576f, Warp(950, 500).Y, 2);
 
+            Calibrate(192, 113, 1728, 113, 192, 977, 1728, 977);
+            mark = program.Mark();
+            program.Feed(new[] { "+200 " + Sp6Program.Pen(960, 0) }.Concat(Enumerable.Repeat("+15 " + Sp6Program.Pen(960, 0), 5)).ToArray());
+            Sp6Program.Wait(() => program.PointerReports(mark).Count == 5, "the stroke 5 px above the screen");
+            Assert.All(program.PointerReports(mark), p => Assert.Equal("1E 00", p.Substring(6, 5)));
+
             Assert.StartsWith("write 00 43 C0 00 6C 00 C0 06 6C 00 C0 00 CC 03 C0 06 CC 03", Calibrate(192, 108, 1728, 108, 192, 972, 1728, 972));
             Assert.Equal(960f, Warp(960, 540).X, 2);
         }

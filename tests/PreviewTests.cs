@@ -26,6 +26,7 @@ namespace SP6.Tests
             string noise = program.WaitLog(mark, "write 00 67 00 79").Substring(18, 2);
             Assert.InRange(Convert.ToInt32(noise, 16), 0x1C, 0x20);
             program.WaitLog(mark, "write 00 67 01 79");
+            Assert.Single(program.LogSince(mark, "write 00 67 00 79"));
 
             mark = program.Mark();
             program.Raise(preview, "OnKeyDown", new KeyEventArgs(Keys.Escape));

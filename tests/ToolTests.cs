@@ -21,13 +21,14 @@ namespace SP6.Tests
         [Fact]
         public void RetrievePairing_SavesTheReceiversDataToTheBinFile()
         {
-            File.Delete(Sp6Program.BinFile);
+            File.WriteAllBytes(Sp6Program.BinFile, Enumerable.Repeat((byte)0xEE, 400).ToArray());
             int mark = program.Mark();
             program.Click("bn_WriteRetrievePairingCode");
             program.WaitLog(mark, "write 00 52 04");
             Sp6Program.Wait(() => program.LogSince(mark, "read 00 59").Any(), "the hello after the read-back");
             byte[] expected = program.LogSince(mark, "read 00 52").Select((l, i) => Payload(l, i < 3 ? 30 : 22)).SelectMany(b => b).ToArray();
             Assert.Equal(expected, File.ReadAllBytes(Sp6Program.BinFile).Take(112).ToArray());
+            Assert.Equal(180, File.ReadAllBytes(Sp6Program.BinFile).Length);
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace SP6.Tests
         [Fact]
         public void StartUp_FindsTheReceiver_LoadsItsCalibration_AndWaitsInTheTray()
         {
-            Assert.StartsWith("write 00 48 00 65 6C 6C 6F", program.Log().First(l => l.StartsWith("write")));
+            Assert.Equal("write 00 48 00 65 6C 6C 6F" + string.Concat(Enumerable.Repeat(" 00", 26)), program.Log().First(l => l.StartsWith("write")));
             Assert.True(program.Get<bool>("USB_Device_OnLine_Is"));
             Assert.Equal(5, program.Get<int>("DualScreen_ID_Main"));
             Assert.True(program.Ui(() => program.Get<NotifyIcon>("notifyIcon1").Visible));
