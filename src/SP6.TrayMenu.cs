@@ -892,7 +892,7 @@ namespace SP3connector
                         StoreFormMessage = 0;
 
                         FileStream fileStream = File.Open(downloadFolderPath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                        BinaryReader bw = new BinaryReader(fileStream);
+                        BinaryReader br = new BinaryReader(fileStream);
 
                         // The length passes through Convert.ToInt16, so a file over 32767 bytes
                         // throws OverflowException.
@@ -900,9 +900,9 @@ namespace SP3connector
 
                         // Replaces nRF_Retrieve_Buffer with a new array whose size is the file
                         // length, not a fixed size.
-                        nRF_Retrieve_Buffer = bw.ReadBytes(FileSize);
+                        nRF_Retrieve_Buffer = br.ReadBytes(FileSize);
 
-                        bw.Close();
+                        br.Close();
                         fileStream.Close();
                         Store_index = 0;
 
@@ -952,7 +952,7 @@ namespace SP3connector
                         StoreFormMessage = 0;
 
                         FileStream fileStream = File.Open(downloadFolderPath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                        BinaryReader bw = new BinaryReader(fileStream);
+                        BinaryReader br = new BinaryReader(fileStream);
 
                         int FileSize = Convert.ToInt16(fileStream.Length);
 
@@ -961,7 +961,7 @@ namespace SP3connector
                         // bytes.
                         if (FileSize == 150 && FileSize150_Is == true) //two build
                         {
-                            Read_nRF_Retrieve_Buffer = bw.ReadBytes(FileSize);
+                            Read_nRF_Retrieve_Buffer = br.ReadBytes(FileSize);
                             for(int i=0;i<=149;i++)
                             {
                                 nRF_Retrieve_Buffer[i] = Read_nRF_Retrieve_Buffer[i];
@@ -972,10 +972,10 @@ namespace SP3connector
                         {
                             // In every other case the buffer is replaced by an array the length of
                             // the file.
-                            nRF_Retrieve_Buffer = bw.ReadBytes(FileSize);  
+                            nRF_Retrieve_Buffer = br.ReadBytes(FileSize);  
                         }
 
-                        bw.Close();
+                        br.Close();
                         fileStream.Close();
                     
                     }
