@@ -637,11 +637,10 @@ namespace SP3connector
                 if (item.Text == "SPdriver")
                 {
                     //杀死进程  
-                    int id_SPdriver = Convert.ToInt32(p.Id.ToString());
                     // The process is looked up again by id. A process that exited before its
                     // name was read is skipped above; if it exits between that read and this
                     // lookup, GetProcessById throws ArgumentException, and Kill can throw too.
-                    Process ps = Process.GetProcessById(id_SPdriver);
+                    Process ps = Process.GetProcessById(p.Id);
                     ps.Kill();
                     // Waits at most one second; the loop moves on even if the process has not
                     // exited yet.
@@ -653,8 +652,7 @@ namespace SP3connector
                 if (item.Text == "SPdriver5")
                 {
 
-                    int id_SPdriver5 = Convert.ToInt32(p.Id.ToString());
-                    Process ps = Process.GetProcessById(id_SPdriver5);
+                    Process ps = Process.GetProcessById(p.Id);
                     ps.Kill();                    
                     ps.WaitForExit(1000);
                     ps.Close();

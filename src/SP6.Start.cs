@@ -485,8 +485,8 @@ namespace SP3connector
                 tf.X += buffer[i % buffer.Length].X;
                 tf.Y += buffer[i % buffer.Length].Y;
             }
-            tf.X /= (float)(index - start);
-            tf.Y /= (float)(index - start);
+            tf.X /= index - start;
+            tf.Y /= index - start;
             return tf;
         }
         #endregion

@@ -111,8 +111,8 @@ namespace SP3connector
 
                     // 0xB2 and 0xB3 are filled in the buffer only. Neither branch below copies
                     // them into a report.
-                    nRF_Retrieve_Buffer[0xB2] = (byte)13;
-                    nRF_Retrieve_Buffer[0xB3] = (byte)13;
+                    nRF_Retrieve_Buffer[0xB2] = 13;
+                    nRF_Retrieve_Buffer[0xB3] = 13;
 
 
                     // A 33-byte report has room for all sixteen source bytes in one write. Shorter
@@ -305,10 +305,9 @@ namespace SP3connector
         {
             try
             {
-                System.Type type = typeof(System.Windows.Forms.NotifyIcon);
-                System.Reflection.MethodInfo method = type.GetMethod("ShowContextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                System.Reflection.MethodInfo method = typeof(System.Windows.Forms.NotifyIcon).GetMethod("ShowContextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 if (method != null)
-                    method.Invoke((object)this.notifyIcon1, null);
+                    method.Invoke(this.notifyIcon1, null);
                 else
                     this.notifyIcon1.ContextMenuStrip.Show(Cursor.Position);
 

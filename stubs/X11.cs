@@ -102,7 +102,7 @@ namespace SP3connector
                 }
                 HotKey k = new HotKey { Window = hWnd, Id = id, Mods = mods, Vk = vk };
                 k.Keycode = XKeysymToKeycode(keyDisplay, new IntPtr(Keysym(vk)));
-                k.Mask = ((mods & 1) != 0 ? Mod1Mask : 0) | ((mods & 2) != 0 ? ControlMask : 0) | ((mods & 4) != 0 ? ShiftMask : 0) | ((mods & 8) != 0 ? Mod4Mask : 0);
+                k.Mask = ((mods & 1) != 0 ? Mod1Mask : 0) | ((mods & Win32Api.MOD_CONTROL) != 0 ? ControlMask : 0) | ((mods & 4) != 0 ? ShiftMask : 0) | ((mods & 8) != 0 ? Mod4Mask : 0);
                 foreach (uint extra in lockMasks)
                 {
                     XGrabKey(keyDisplay, k.Keycode, k.Mask | extra, XDefaultRootWindow(keyDisplay), false, GrabModeAsync, GrabModeAsync);
@@ -181,7 +181,7 @@ namespace SP3connector
             MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
             c.BeginInvoke((MethodInvoker)delegate
             {
-                wndProc.Invoke(c, new object[] { Message.Create(k.Window, 0x0312, new IntPtr(k.Id), lParam) });
+                wndProc.Invoke(c, new object[] { Message.Create(k.Window, (int)Win32Api.WM_HOTKEY, new IntPtr(k.Id), lParam) });
             });
         }
     }
