@@ -136,7 +136,7 @@ namespace SP6.Tests
             return Ui(() => Get<ListBox>(listBox).Items.Cast<object>().Select(o => o.ToString()).ToList());
         }
 
-        /// <summary>Waits until the receiver has been quiet for 1.5 s (earlier jobs' replies done).</summary>
+        /// <summary>Waits until the receiver has been quiet for 1.5 s (replies to earlier commands done).</summary>
         public void Settle()
         {
             int count = -1;

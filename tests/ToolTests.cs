@@ -21,6 +21,7 @@ namespace SP6.Tests
         [Fact]
         public void RetrievePairing_SavesTheReceiversDataToTheBinFile()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(Sp6Program.BinFile));
             File.WriteAllBytes(Sp6Program.BinFile, Enumerable.Repeat((byte)0xEE, 400).ToArray());
             int mark = program.Mark();
             program.Click("bn_WriteRetrievePairingCode");
