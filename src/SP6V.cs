@@ -1197,7 +1197,7 @@ namespace SP3connector
                                         if (Use_Mouse_Hook_Is == true && eMouse_LeftButton_enabled_Is == false)
                                         {
                                             eMouse_LeftButton_enabled_Is = true;
-                                            eMouse.LeftButton_Down();
+                                            eMouse.LeftDown();
                                         }
                                     }
                                     RightKey_Pressed_Is = false;
@@ -1208,7 +1208,7 @@ namespace SP3connector
                                     if (Use_Mouse_Hook_Is == true && eMouse_LeftButton_enabled_Is == false)
                                     {
                                         eMouse_LeftButton_enabled_Is = true;
-                                        eMouse.LeftButton_Down();
+                                        eMouse.LeftDown();
                                     }
                                 }
 

@@ -17,11 +17,6 @@ namespace SP3connector
             Win32Api.mouse_event(Win32Api.MOUSEEVENTF_LEFTDOWN, 0, 0, 0, UIntPtr.Zero);
         }
 
-        public static void LeftButton_Down()
-        {
-            Win32Api.mouse_event(Win32Api.MOUSEEVENTF_LEFTDOWN, 0, 0, 0, UIntPtr.Zero);
-        }
-
         public static void LeftUp()
         {
             Win32Api.mouse_event(Win32Api.MOUSEEVENTF_LEFTUP, 0, 0, 0, UIntPtr.Zero);
