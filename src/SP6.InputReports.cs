@@ -21,7 +21,7 @@ namespace SP3connector
         /// </summary>
         public void ShowHIDData(Byte[] buffer)
         {
-            string temp = string.Empty;
+            string multiPenMessage = string.Empty;
             UInt32 bytesWritten;
             Byte[] bufferW = new Byte[OpenCapabilities.OutputReportByteLength];
             float x2 = 0f;
@@ -663,29 +663,29 @@ namespace SP3connector
                         listBox2.Items.Insert(0, "nRF_Preview_CmosArea_Mode_Is == false");
                         Timer_Temp.Enabled = false;
                         // Preview scaling shrinks the camera range into a box of about 706x436.
-                        // For example, tmpX = 1410 gives 706, and tmpY = 870 gives 436.
-                        float tmpX = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                        float tmpY = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                        // For example, previewX = 1410 gives 706, and previewY = 870 gives 436.
+                        float previewX = (ushort)((buffer[2]) + 256 * (buffer[3]));
+                        float previewY = (ushort)((buffer[4]) + 256 * (buffer[5]));
                         // For the stray-light notice the box is not centred. Coordinates stay
                         // relative to the box's corner, and the method returns before any
                         // calibration handling.
                         if (PreviewWindow_StrayLight_notification_Is == true)
                         {
-                            tmpX = (Int32)(tmpX * 706f / 1410f);
-                            tmpY = (Int32)(tmpY * 436f / 870f);
-                            previewDialog_CmosArea_Detect(tmpX, tmpY);
+                            previewX = (Int32)(previewX * 706f / 1410f);
+                            previewY = (Int32)(previewY * 436f / 870f);
+                            previewDialog_CmosArea_Detect(previewX, previewY);
                             return;
                         }
 
                         // This centres the box on the primary screen. On a 1920-wide screen,
                         // camera 0 maps to 607 and camera 1410 maps to 1313.
-                        tmpX = (Int32)(tmpX * 706f / 1410f + (screenWidth / 2f - 353f));
-                        tmpY = (Int32)(tmpY * 436f / 870f + (screenHeight / 2f - 218f));
+                        previewX = (Int32)(previewX * 706f / 1410f + (screenWidth / 2f - 353f));
+                        previewY = (Int32)(previewY * 436f / 870f + (screenHeight / 2f - 218f));
 
                         listBox2.Items.Insert(0, "AutoCalibrationMode_PreDetect_Is == true" + AutoCalibrationMode_PreDetect_Is);
                         if (AutoCalibrationMode_PreDetect_Is == true)
                         {
-                            nRF_AutoCalibration_CmosArea_Detect(tmpX, tmpY);
+                            nRF_AutoCalibration_CmosArea_Detect(previewX, previewY);
                         }
                         else
                         {
@@ -694,7 +694,7 @@ namespace SP3connector
                             // often the preview is redrawn.
                             if (previewCount > 4)
                             {
-                                nRF_Preview_CmosArea_Detect(tmpX, tmpY);
+                                nRF_Preview_CmosArea_Detect(previewX, previewY);
                                 previewCount = 0;
                             }
                             previewCount++;
@@ -909,9 +909,9 @@ namespace SP3connector
 
                             // Distortion compensation runs after warp, so every later check and
                             // clamp works on the corrected position.
-                            PointF sp = Compensation_Distortion(x2, y2);
-                            x2 = sp.X;
-                            y2 = sp.Y;
+                            PointF compensated = Compensation_Distortion(x2, y2);
+                            x2 = compensated.X;
+                            y2 = compensated.Y;
                             // This flag means the previous point was outside the screen. The point
                             // is then tested for the edge zones, and only returns to normal
                             // tracking when it is back inside.
@@ -1239,10 +1239,10 @@ namespace SP3connector
                         {
                             // Multi-pen path. Each pen gets a bit in PenIndex (pen 1 = 1, pen 2 =
                             // 2, pen 3 = 4, pen 4 = 8), and their sum picks one of the 16 send
-                            // cases below. ap is the 30-pixel distance within which two pens count
+                            // cases below. approachDistance is the 30-pixel distance within which two pens count
                             // as touching each other.
                             ushort multi_x1 = 0, multi_y1 = 0, multi_x2 = 0, multi_y2 = 0;
-                            int ap = 30;
+                            int approachDistance = 30;
                             // In ID mode the receiver tags the four slots with pen IDs. The high
                             // and low nibbles of buffer[18] belong to slots 1 and 2, and those of
                             // buffer[19] belong to slots 3 and 4. A nibble of 0x0F marks an empty
@@ -1630,7 +1630,7 @@ namespace SP3connector
                                         Pen2Count = 0;
                                         smoothingBufferIndexB = 0;
                                         // Each pen parks at a different off-screen value, so two
-                                        // lifted pens are never within ap of each other and never
+                                        // lifted pens are never within approachDistance of each other and never
                                         // trigger a false "approached" reset.
                                         MultiPen_Pen2X = 65535;
                                         MultiPen_Pen2Y = 65535;
@@ -1841,37 +1841,37 @@ namespace SP3connector
                                 // dropped for this report and their counts and smoothing restart.
                                 // Each chain resets at most one pair per first pen (1 with 2, 3 or
                                 // 4, then 2 with 3 or 4, then 3 with 4).
-                                if ((Math.Abs(MultiPen_Pen1X - MultiPen_Pen2X) <= ap) && (Math.Abs(MultiPen_Pen1Y - MultiPen_Pen2Y) <= ap))
+                                if ((Math.Abs(MultiPen_Pen1X - MultiPen_Pen2X) <= approachDistance) && (Math.Abs(MultiPen_Pen1Y - MultiPen_Pen2Y) <= approachDistance))
                                 {
                                     listBox2.Items.Insert(0, "Pens are approached : 1 vs 2");
                                     Pen1Count = 0; Pen2Count = 0; Pen1Index = 0; Pen2Index = 0;
                                     smoothingBufferIndex = 0; smoothingBufferIndexB = 0;
                                 }
-                                else if ((Math.Abs(MultiPen_Pen1X - MultiPen_Pen3X) <= ap) && (Math.Abs(MultiPen_Pen1Y - MultiPen_Pen3Y) <= ap))
+                                else if ((Math.Abs(MultiPen_Pen1X - MultiPen_Pen3X) <= approachDistance) && (Math.Abs(MultiPen_Pen1Y - MultiPen_Pen3Y) <= approachDistance))
                                 {
                                     listBox2.Items.Insert(0, "Pens are approached : 1 vs 3");
                                     Pen1Count = 0; Pen3Count = 0; Pen1Index = 0; Pen3Index = 0;
                                     smoothingBufferIndex = 0; smoothingBufferIndexC = 0;
                                 }
-                                else if ((Math.Abs(MultiPen_Pen1X - MultiPen_Pen4X) <= ap) && (Math.Abs(MultiPen_Pen1Y - MultiPen_Pen4Y) <= ap))
+                                else if ((Math.Abs(MultiPen_Pen1X - MultiPen_Pen4X) <= approachDistance) && (Math.Abs(MultiPen_Pen1Y - MultiPen_Pen4Y) <= approachDistance))
                                 {
                                     listBox2.Items.Insert(0, "Pens are approached : 1 vs 4");
                                     Pen1Count = 0; Pen4Count = 0; Pen1Index = 0; Pen4Index = 0;
                                     smoothingBufferIndex = 0; smoothingBufferIndexD = 0;
                                 }
-                                if ((Math.Abs(MultiPen_Pen2X - MultiPen_Pen3X) <= ap) && (Math.Abs(MultiPen_Pen2Y - MultiPen_Pen3Y) <= ap))
+                                if ((Math.Abs(MultiPen_Pen2X - MultiPen_Pen3X) <= approachDistance) && (Math.Abs(MultiPen_Pen2Y - MultiPen_Pen3Y) <= approachDistance))
                                 {
                                     listBox2.Items.Insert(0, "Pens are approached : 2 vs 3");
                                     Pen2Count = 0; Pen3Count = 0; Pen2Index = 0; Pen3Index = 0;
                                     smoothingBufferIndexB = 0; smoothingBufferIndexC = 0;
                                 }
-                                else if ((Math.Abs(MultiPen_Pen2X - MultiPen_Pen4X) <= ap) && (Math.Abs(MultiPen_Pen2Y - MultiPen_Pen4Y) <= ap))
+                                else if ((Math.Abs(MultiPen_Pen2X - MultiPen_Pen4X) <= approachDistance) && (Math.Abs(MultiPen_Pen2Y - MultiPen_Pen4Y) <= approachDistance))
                                 {
                                     listBox2.Items.Insert(0, "Pens are approached : 2 vs 4");
                                     Pen2Count = 0; Pen4Count = 0; Pen2Index = 0; Pen4Index = 0;
                                     smoothingBufferIndexB = 0; smoothingBufferIndexD = 0;
                                 }
-                                if ((Math.Abs(MultiPen_Pen3X - MultiPen_Pen4X) <= ap) && (Math.Abs(MultiPen_Pen3Y - MultiPen_Pen4Y) <= ap))
+                                if ((Math.Abs(MultiPen_Pen3X - MultiPen_Pen4X) <= approachDistance) && (Math.Abs(MultiPen_Pen3Y - MultiPen_Pen4Y) <= approachDistance))
                                 {
                                     listBox2.Items.Insert(0, "Pens are approached : 3 vs 4");
                                     Pen3Count = 0; Pen4Count = 0; Pen3Index = 0; Pen4Index = 0;
@@ -1910,9 +1910,9 @@ namespace SP3connector
                                     The_Original_PointX = (int)x2;
                                     The_Original_PointY = (int)y2;
 
-                                    PointF spa = Compensation_Distortion(x2, y2);
-                                    x2 = spa.X;
-                                    y2 = spa.Y;
+                                    PointF compensated = Compensation_Distortion(x2, y2);
+                                    x2 = compensated.X;
+                                    y2 = compensated.Y;
                                     // The outside-edge handling is the same as in the mouse path,
                                     // but only pen 1 goes through it. Pens 2..4 skip it.
                                     if (Point_Drawing_Outside_Is == true)
@@ -2127,9 +2127,9 @@ namespace SP3connector
 
                                     warper.warp(multi_x2, multi_y2, ref x2, ref y2);
 
-                                    PointF spb = Compensation_Distortion(x2, y2);
-                                    x2 = spb.X;
-                                    y2 = spb.Y;
+                                    PointF compensated = Compensation_Distortion(x2, y2);
+                                    x2 = compensated.X;
+                                    y2 = compensated.Y;
                                     listBox2.Items.Insert(0, "Pen 2");
                                     if (checkBox_smooth.Checked == false)
                                     {
@@ -2179,9 +2179,9 @@ namespace SP3connector
 
                                     warper.warp(multi_x1, multi_y1, ref x2, ref y2);
 
-                                    PointF spc = Compensation_Distortion(x2, y2);
-                                    x2 = spc.X;
-                                    y2 = spc.Y;
+                                    PointF compensated = Compensation_Distortion(x2, y2);
+                                    x2 = compensated.X;
+                                    y2 = compensated.Y;
                                     Point_Outside_GetReadyToSendMessage = false;
                                     if (x2 <= 0) x2 = 1f;
                                     if (y2 <= 0) y2 = 1f;
@@ -2222,9 +2222,9 @@ namespace SP3connector
 
                                     warper.warp(multi_x1, multi_y1, ref x2, ref y2);
 
-                                    PointF spd = Compensation_Distortion(x2, y2);
-                                    x2 = spd.X;
-                                    y2 = spd.Y;
+                                    PointF compensated = Compensation_Distortion(x2, y2);
+                                    x2 = compensated.X;
+                                    y2 = compensated.Y;
                                     Point_Outside_GetReadyToSendMessage = false;
                                     if (x2 <= 0) x2 = 1f;
                                     if (y2 <= 0) y2 = 1f;
@@ -2323,14 +2323,14 @@ namespace SP3connector
                                         // only the present pens' coordinates.
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "1," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF,FF,FF,FF,FF";
+                                            multiPenMessage = "1," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF,FF,FF,FF,FF";
                                         }
                                         else
                                         {
-                                            temp = "1," + MultiPen_Pen1X + "," + MultiPen_Pen1Y;
+                                            multiPenMessage = "1," + MultiPen_Pen1X + "," + MultiPen_Pen1Y;
                                         }
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y);
                                     break;
@@ -2360,15 +2360,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "1" + "," + "FF,FF" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF,FF,FF";
+                                            multiPenMessage = "1" + "," + "FF,FF" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF,FF,FF";
                                         }
                                         else
                                         {
-                                            temp = "1" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y;
+                                            multiPenMessage = "1" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y);
                                     break;
@@ -2399,15 +2399,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF,FF,FF";
+                                            multiPenMessage = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF,FF,FF";
                                         }
                                         else
                                         {
-                                            temp = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y;
+                                            multiPenMessage = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "    2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y);
                                     break;
@@ -2437,15 +2437,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "1" + "," + "FF,FF,FF,FF" + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
+                                            multiPenMessage = "1" + "," + "FF,FF,FF,FF" + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
                                         }
                                         else
                                         {
-                                            temp = "1" + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
+                                            multiPenMessage = "1" + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y);
                                     break;
@@ -2475,15 +2475,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
+                                            multiPenMessage = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
                                         }
                                         else
                                         {
-                                            temp = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
+                                            multiPenMessage = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "    3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y);
                                     break;
@@ -2513,15 +2513,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "2,FF,FF," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
+                                            multiPenMessage = "2,FF,FF," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
                                         }
                                         else
                                         {
-                                            temp = "2" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
+                                            multiPenMessage = "2" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "    3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y);
                                     break;
@@ -2551,15 +2551,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
+                                            multiPenMessage = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + ",FF,FF";
                                         }
                                         else
                                         {
-                                            temp = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
+                                            multiPenMessage = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "    2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "    3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y);
                                     break;
@@ -2589,15 +2589,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "1,FF,FF,FF,FF,FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "1,FF,FF,FF,FF,FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "1," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "1," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -2627,15 +2627,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF,FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF,FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "2" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "    4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -2665,15 +2665,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "2,FF,FF," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "2,FF,FF," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "2" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "2" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "    4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -2703,15 +2703,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + ",FF,FF," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "    2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "    4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -2741,15 +2741,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "2,FF,FF,FF,FF," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "2,FF,FF,FF,FF," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "2" + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "2" + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "    4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -2779,15 +2779,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + ",FF,FF," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "3" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "    3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "    4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -2817,15 +2817,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "3,FF,FF," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "3,FF,FF," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "3" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "3" + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "    3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "    4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -2855,15 +2855,15 @@ namespace SP3connector
                                     {
                                         if (MultiPen_YoID_Is)
                                         {
-                                            temp = "4" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "4" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
                                         else
                                         {
-                                            temp = "4" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
+                                            multiPenMessage = "4" + "," + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "," + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "," + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "," + MultiPen_Pen4X + "," + MultiPen_Pen4Y;
                                         }
 
-                                        Send_Message_MultiPen(temp);
-                                        listBox2.Items.Insert(0, temp);
+                                        Send_Message_MultiPen(multiPenMessage);
+                                        listBox2.Items.Insert(0, multiPenMessage);
                                     }
                                     listBox2.Items.Insert(0, "1:" + MultiPen_Pen1X + "," + MultiPen_Pen1Y + "    2:" + MultiPen_Pen2X + "," + MultiPen_Pen2Y + "    3:" + MultiPen_Pen3X + "," + MultiPen_Pen3Y + "    4:" + MultiPen_Pen4X + "," + MultiPen_Pen4Y);
                                     break;
@@ -3471,16 +3471,16 @@ namespace SP3connector
                         try
                         {
                             Timer_Temp.Enabled = false;
-                            float tmpX = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                            float tmpY = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                            float previewX = (ushort)((buffer[2]) + 256 * (buffer[3]));
+                            float previewY = (ushort)((buffer[4]) + 256 * (buffer[5]));
                             // This uses the same centred 706x436 preview box as report 0x50, but
                             // it has no stray-light or auto-calibration branch.
-                            tmpX = (Int32)(tmpX * 706f / 1410f + (screenWidth / 2f - 353f));
-                            tmpY = (Int32)(tmpY * 436f / 870f + (screenHeight / 2f - 218f));
+                            previewX = (Int32)(previewX * 706f / 1410f + (screenWidth / 2f - 353f));
+                            previewY = (Int32)(previewY * 436f / 870f + (screenHeight / 2f - 218f));
 
                             if (previewCount > 4)
                             {
-                                nRF_Preview_CmosArea_Detect(tmpX, tmpY);
+                                nRF_Preview_CmosArea_Detect(previewX, previewY);
                                 previewCount = 0;
                             }
                             previewCount++;
