@@ -117,21 +117,19 @@ namespace SP3connector
                                 listBox2.Items.Insert(0, ">>> Hello : Start  (Yes)");
                                 listBox2.Items.Insert(0, "Hello : USB Dongle said  _YES_   " + screenWidth.ToString() + "x" + screenHeight.ToString());
                                 listBox2.Items.Insert(0, "Hello : 0");
-                                // Casting to ushort keeps the sum in the range 0..65535, which
-                                // matches the two-byte field.
-                                srcX[0] = (ushort)((buffer[3]) + 256 * (buffer[4]));
-                                srcY[0] = (ushort)((buffer[5]) + 256 * (buffer[6]));
-                                srcX[1] = (ushort)((buffer[7]) + 256 * (buffer[8]));
-                                srcY[1] = (ushort)((buffer[9]) + 256 * (buffer[10]));
+                                srcX[0] = buffer[3] + 256 * buffer[4];
+                                srcY[0] = buffer[5] + 256 * buffer[6];
+                                srcX[1] = buffer[7] + 256 * buffer[8];
+                                srcY[1] = buffer[9] + 256 * buffer[10];
                                 listBox2.Items.Insert(0, "* src 0(X,Y) : " + srcX[0].ToString() + ", " + srcY[0].ToString() + "   * src 1(X,Y) : " + srcX[1].ToString() + ", " + srcY[1].ToString());
                                 nRF_Hello(1);
                                 break;
                             case 1:
                                 listBox2.Items.Insert(0, "Hello : 1");
-                                srcX[2] = (ushort)((buffer[3]) + 256 * (buffer[4]));
-                                srcY[2] = (ushort)((buffer[5]) + 256 * (buffer[6]));
-                                srcX[3] = (ushort)((buffer[7]) + 256 * (buffer[8]));
-                                srcY[3] = (ushort)((buffer[9]) + 256 * (buffer[10]));
+                                srcX[2] = buffer[3] + 256 * buffer[4];
+                                srcY[2] = buffer[5] + 256 * buffer[6];
+                                srcX[3] = buffer[7] + 256 * buffer[8];
+                                srcY[3] = buffer[9] + 256 * buffer[10];
                                 listBox2.Items.Insert(0, "* src 2(X,Y) : " + srcX[2].ToString() + ", " + srcY[2].ToString() + "   * src 3(X,Y) : " + srcX[3].ToString() + ", " + srcY[3].ToString());
                                 nRF_Hello(2);
                                 break;
@@ -149,8 +147,8 @@ namespace SP3connector
                                 // buffer[5] packs two fields into one byte. The high nibble is the
                                 // model parameter and the low nibble is the mouse/touch mode. For
                                 // example, 0x21 gives model 2 and mode 1 (touch).
-                                Get_model_parameter = Decimal.ToInt32((byte)(buffer[5] >> 4));
-                                Get_Mouse_Touch = Decimal.ToInt32((byte)(buffer[5] & 15));
+                                Get_model_parameter = buffer[5] >> 4;
+                                Get_Mouse_Touch = buffer[5] & 15;
 
                                 // Whether the model group can be changed depends on the receiver's
                                 // version byte, buffer[9]. In the ranges 0x86..0x89 and 0x66..0x70
@@ -159,12 +157,12 @@ namespace SP3connector
                                 if ((buffer[9] >= 0x86) && (buffer[9] <= 0x89))
                                 {
                                     Can_Set_Model_Parameter_Is = true;
-                                    Get_model_parameter = Decimal.ToInt32(Get_model_parameter & 0x01);
+                                    Get_model_parameter = Get_model_parameter & 0x01;
                                 }
                                 if ((buffer[9] >= 0x66) && (buffer[9] <= 0x70))
                                 {
                                     Can_Set_Model_Parameter_Is = true;
-                                    Get_model_parameter = Decimal.ToInt32(Get_model_parameter & 0x01);
+                                    Get_model_parameter = Get_model_parameter & 0x01;
                                 }
                                 // This check runs after the range checks and only sets the flag.
                                 // It never masks the parameter, so versions from 0x96 up keep all
@@ -446,21 +444,21 @@ namespace SP3connector
                         listBox2.Items.Insert(0, "*** 4. Noise Ratio : (Bin) " + Get_CG3101_Noisy_Ratio_Data.ToString("X2"));
                         listBox2.Items.Insert(0, "*** 5. OP : 0x" + buffer[7].ToString("X2"));
                         Can_Set_Model_Parameter_Is = false;
-                        Get_model_parameter = Decimal.ToInt32((byte)(buffer[7] >> 4));
+                        Get_model_parameter = buffer[7] >> 4;
 
-                        Get_Mouse_Touch = Decimal.ToInt32((byte)(buffer[7] & 15));
+                        Get_Mouse_Touch = buffer[7] & 15;
                         // The same version gates as hello step 2 are applied to buffer[4]. The
                         // second range ends at 0x69 here rather than 0x70, so versions 0x6A..0x70
                         // are handled differently in the two layouts.
                         if ((buffer[4] >= 0x86) && (buffer[4] <= 0x89))
                         {
                             Can_Set_Model_Parameter_Is = true;
-                            Get_model_parameter = Decimal.ToInt32(Get_model_parameter & 0x01);
+                            Get_model_parameter = Get_model_parameter & 0x01;
                         }
                         if ((buffer[4] >= 0x66) && (buffer[4] <= 0x69))
                         {
                             Can_Set_Model_Parameter_Is = true;
-                            Get_model_parameter = Decimal.ToInt32(Get_model_parameter & 0x01);
+                            Get_model_parameter = Get_model_parameter & 0x01;
                         }
                         if (buffer[4] >= 0x96) Can_Set_Model_Parameter_Is = true;
                         if (Can_Set_Model_Parameter_Is == true)
@@ -583,10 +581,10 @@ namespace SP3connector
                                 listBox2.Items.Insert(0, "");
                                 // The layout is the same as the main-screen hello: little-endian
                                 // pairs starting at buffer[3].
-                                srcX_Extend[0] = (ushort)((buffer[3]) + 256 * (buffer[4]));
-                                srcY_Extend[0] = (ushort)((buffer[5]) + 256 * (buffer[6]));
-                                srcX_Extend[1] = (ushort)((buffer[7]) + 256 * (buffer[8]));
-                                srcY_Extend[1] = (ushort)((buffer[9]) + 256 * (buffer[10]));
+                                srcX_Extend[0] = buffer[3] + 256 * buffer[4];
+                                srcY_Extend[0] = buffer[5] + 256 * buffer[6];
+                                srcX_Extend[1] = buffer[7] + 256 * buffer[8];
+                                srcY_Extend[1] = buffer[9] + 256 * buffer[10];
                                 listBox2.Items.Insert(0, "hELLO : 0");
                                 listBox2.Items.Insert(0, "* src_Extend 0(X,Y) : " + srcX_Extend[0].ToString() + ", " + srcY_Extend[0].ToString() + "   * src_Extend 1(X,Y) : " + srcX_Extend[1].ToString() + ", " + srcY_Extend[1].ToString());
                                 // Each step requests the next one. The chain ends at step 2, which
@@ -594,10 +592,10 @@ namespace SP3connector
                                 nRF_hello_Extend(0x01);
                                 break;
                             case 1:
-                                srcX_Extend[2] = (ushort)((buffer[3]) + 256 * (buffer[4]));
-                                srcY_Extend[2] = (ushort)((buffer[5]) + 256 * (buffer[6]));
-                                srcX_Extend[3] = (ushort)((buffer[7]) + 256 * (buffer[8]));
-                                srcY_Extend[3] = (ushort)((buffer[9]) + 256 * (buffer[10]));
+                                srcX_Extend[2] = buffer[3] + 256 * buffer[4];
+                                srcY_Extend[2] = buffer[5] + 256 * buffer[6];
+                                srcX_Extend[3] = buffer[7] + 256 * buffer[8];
+                                srcY_Extend[3] = buffer[9] + 256 * buffer[10];
                                 listBox2.Items.Insert(0, "hELLO : 1");
                                 listBox2.Items.Insert(0, "* src_Extend 2(X,Y) : " + srcX_Extend[2].ToString() + ", " + srcY_Extend[2].ToString() + "   * src_Extend 3(X,Y) : " + srcX_Extend[3].ToString() + ", " + srcY_Extend[3].ToString());
                                 nRF_hello_Extend(0x02);
@@ -629,8 +627,8 @@ namespace SP3connector
 
                     if (nRF_Canvas_Mode_Is == true)
                     {
-                        float canvasX = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                        float canvasY = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                        float canvasX = buffer[2] + 256 * buffer[3];
+                        float canvasY = buffer[4] + 256 * buffer[5];
 
                         // warp maps the camera coordinates into screen coordinates using the
                         // current calibration.
@@ -664,8 +662,8 @@ namespace SP3connector
                         Timer_Temp.Enabled = false;
                         // Preview scaling shrinks the camera range into a box of about 706x436.
                         // For example, previewX = 1410 gives 706, and previewY = 870 gives 436.
-                        float previewX = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                        float previewY = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                        float previewX = buffer[2] + 256 * buffer[3];
+                        float previewY = buffer[4] + 256 * buffer[5];
                         // For the stray-light notice the box is not centred. Coordinates stay
                         // relative to the box's corner, and the method returns before any
                         // calibration handling.
@@ -728,12 +726,12 @@ namespace SP3connector
 
                             x_in[0] = srcX[0];
                             y_in[0] = srcY[0];
-                            x_in[1] = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                            y_in[1] = (ushort)((buffer[4]) + 256 * (buffer[5]));
-                            x_in[2] = (ushort)((buffer[6]) + 256 * (buffer[7]));
-                            y_in[2] = (ushort)((buffer[8]) + 256 * (buffer[9]));
-                            x_in[3] = (ushort)((buffer[10]) + 256 * (buffer[11]));
-                            y_in[3] = (ushort)((buffer[12]) + 256 * (buffer[13]));
+                            x_in[1] = buffer[2] + 256 * buffer[3];
+                            y_in[1] = buffer[4] + 256 * buffer[5];
+                            x_in[2] = buffer[6] + 256 * buffer[7];
+                            y_in[2] = buffer[8] + 256 * buffer[9];
+                            x_in[3] = buffer[10] + 256 * buffer[11];
+                            y_in[3] = buffer[12] + 256 * buffer[13];
 
                             // Corner 1 is taken as the spot whose Y is closest to corner 0, so it
                             // is on the same horizontal edge. If two spots tie, no branch matches
@@ -810,8 +808,8 @@ namespace SP3connector
                         {
                             // In other calibration states only slot 1 is read, as the single
                             // touched target.
-                            x = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                            y = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                            x = buffer[2] + 256 * buffer[3];
+                            y = buffer[4] + 256 * buffer[5];
                         }
                         // When the mouse hook is in use, the point is warped with the extended
                         // screen's calibration. Otherwise the main screen's calibration is used.
@@ -880,8 +878,8 @@ namespace SP3connector
                                         Timer_Chk_Point.Enabled = true;
                                         return;
                                     }
-                                    x = (ushort)((buffer[6]) + 256 * (buffer[7]));
-                                    y = (ushort)((buffer[8]) + 256 * (buffer[9]));
+                                    x = buffer[6] + 256 * buffer[7];
+                                    y = buffer[8] + 256 * buffer[9];
 
                                     warper.warp(x, y, ref x2, ref y2);
                                     listBox2.Items.Insert(0, "buffer[6]=" + buffer[6] + "   buffer[7]=" + buffer[7] + "   buffer[8]=" + buffer[8] + "   buffer[9]=" + buffer[9]);
@@ -901,8 +899,8 @@ namespace SP3connector
                                 // Once slot 1 has held a point, later reports may fall back to
                                 // slot 2 when slot 1 goes empty.
                                 Coordinates_SwitchTo_2ndPoint_Is = true;
-                                x = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                                y = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                                x = buffer[2] + 256 * buffer[3];
+                                y = buffer[4] + 256 * buffer[5];
 
                                 warper.warp(x, y, ref x2, ref y2);
                             }
@@ -1264,11 +1262,11 @@ namespace SP3connector
                                 listBox2.Items.Insert(0, "[10]= " + buffer[10].ToString("X2") + "  [11]= " + buffer[11].ToString("X2") + "  [12]= " + buffer[12].ToString("X2") + "  [13]= " + buffer[13].ToString("X2"));
                                 listBox2.Items.Insert(0, "[14]= " + buffer[14].ToString("X2") + "  [15]= " + buffer[15].ToString("X2") + "  [16]= " + buffer[16].ToString("X2") + "  [17]= " + buffer[17].ToString("X2"));
 
-                                int tmp_bufferID1 = Decimal.ToInt32((byte)(buffer[18] >> 4));
-                                int tmp_bufferID2 = Decimal.ToInt32((byte)(buffer[18] & 15));
+                                int tmp_bufferID1 = buffer[18] >> 4;
+                                int tmp_bufferID2 = buffer[18] & 15;
                                 listBox2.Items.Insert(0, "buffer[10] = " + buffer[18].ToString("X2") + "*** H_nibble_ID1= " + tmp_bufferID1.ToString() + "    L_nibble_ID2= " + tmp_bufferID2.ToString());
-                                int tmp_bufferID3 = Decimal.ToInt32((byte)(buffer[19] >> 4));
-                                int tmp_bufferID4 = Decimal.ToInt32((byte)(buffer[19] & 15));
+                                int tmp_bufferID3 = buffer[19] >> 4;
+                                int tmp_bufferID4 = buffer[19] & 15;
                                 listBox2.Items.Insert(0, "buffer[10] = " + buffer[19].ToString("X2") + "*** H_nibble_ID3= " + tmp_bufferID3.ToString() + "    L_nibble_ID4= " + tmp_bufferID4.ToString());
                                 Timer_Chk_Point.Enabled = false;
                                 // Pen 1 takes the first non-empty ID, checked in slot order, and
@@ -1311,14 +1309,14 @@ namespace SP3connector
                                     // The repeated Multi_Pen2_ID_Chk_Is test inside is always
                                     // false at this point, because the outer if already checked
                                     // it.
-                                    if (tmp_bufferID1 != 0x0F && tmp_bufferID1 != (Int32)Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
+                                    if (tmp_bufferID1 != 0x0F && tmp_bufferID1 != Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
                                     {
                                         Multi_Pen2_ID_Chk_Is = true;
                                         Multi_Pen2_ID = tmp_bufferID1;
                                     }
                                     else
                                     {
-                                        if (tmp_bufferID2 != 0x0F && tmp_bufferID2 != (Int32)Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
+                                        if (tmp_bufferID2 != 0x0F && tmp_bufferID2 != Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
                                         {
                                             Multi_Pen2_ID_Chk_Is = true;
                                             Multi_Pen2_ID = tmp_bufferID2;
@@ -1326,14 +1324,14 @@ namespace SP3connector
                                         else
                                         {
 
-                                            if (tmp_bufferID3 != 0x0F && tmp_bufferID3 != (Int32)Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
+                                            if (tmp_bufferID3 != 0x0F && tmp_bufferID3 != Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
                                             {
                                                 Multi_Pen2_ID_Chk_Is = true;
                                                 Multi_Pen2_ID = tmp_bufferID3;
                                             }
                                             else
                                             {
-                                                if (tmp_bufferID4 != 0x0F && tmp_bufferID4 != (Int32)Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
+                                                if (tmp_bufferID4 != 0x0F && tmp_bufferID4 != Multi_Pen1_ID && Multi_Pen2_ID_Chk_Is == false)
                                                 {
                                                     Multi_Pen2_ID_Chk_Is = true;
                                                     Multi_Pen2_ID = tmp_bufferID4;
@@ -1347,14 +1345,14 @@ namespace SP3connector
                                 {
                                     // Until pen 2 has an ID, Multi_Pen2_ID holds whatever value it
                                     // had before. That value is still used to exclude IDs here.
-                                    if (tmp_bufferID1 != 0x0F && tmp_bufferID1 != (Int32)Multi_Pen1_ID && tmp_bufferID1 != (Int32)Multi_Pen2_ID)
+                                    if (tmp_bufferID1 != 0x0F && tmp_bufferID1 != Multi_Pen1_ID && tmp_bufferID1 != Multi_Pen2_ID)
                                     {
                                         Multi_Pen3_ID_Chk_Is = true;
                                         Multi_Pen3_ID = tmp_bufferID1;
                                     }
                                     else
                                     {
-                                        if (tmp_bufferID2 != 0x0F && tmp_bufferID2 != (Int32)Multi_Pen1_ID && tmp_bufferID2 != (Int32)Multi_Pen2_ID)
+                                        if (tmp_bufferID2 != 0x0F && tmp_bufferID2 != Multi_Pen1_ID && tmp_bufferID2 != Multi_Pen2_ID)
                                         {
                                             Multi_Pen3_ID_Chk_Is = true;
                                             Multi_Pen3_ID = tmp_bufferID2;
@@ -1362,14 +1360,14 @@ namespace SP3connector
                                         else
                                         {
 
-                                            if (tmp_bufferID3 != 0x0F && tmp_bufferID3 != (Int32)Multi_Pen1_ID && tmp_bufferID3 != (Int32)Multi_Pen2_ID)
+                                            if (tmp_bufferID3 != 0x0F && tmp_bufferID3 != Multi_Pen1_ID && tmp_bufferID3 != Multi_Pen2_ID)
                                             {
                                                 Multi_Pen3_ID_Chk_Is = true;
                                                 Multi_Pen3_ID = tmp_bufferID3;
                                             }
                                             else
                                             {
-                                                if (tmp_bufferID4 != 0x0F && tmp_bufferID4 != (Int32)Multi_Pen1_ID && tmp_bufferID4 != (Int32)Multi_Pen2_ID)
+                                                if (tmp_bufferID4 != 0x0F && tmp_bufferID4 != Multi_Pen1_ID && tmp_bufferID4 != Multi_Pen2_ID)
                                                 {
                                                     Multi_Pen3_ID_Chk_Is = true;
                                                     Multi_Pen3_ID = tmp_bufferID4;
@@ -1381,14 +1379,14 @@ namespace SP3connector
 
                                 if (Multi_Pen4_ID_Chk_Is == false)
                                 {
-                                    if (tmp_bufferID1 != 0x0F && tmp_bufferID1 != (Int32)Multi_Pen1_ID && tmp_bufferID1 != (Int32)Multi_Pen2_ID && tmp_bufferID1 != (Int32)Multi_Pen3_ID)
+                                    if (tmp_bufferID1 != 0x0F && tmp_bufferID1 != Multi_Pen1_ID && tmp_bufferID1 != Multi_Pen2_ID && tmp_bufferID1 != Multi_Pen3_ID)
                                     {
                                         Multi_Pen4_ID_Chk_Is = true;
                                         Multi_Pen4_ID = tmp_bufferID1;
                                     }
                                     else
                                     {
-                                        if (tmp_bufferID2 != 0x0F && tmp_bufferID2 != (Int32)Multi_Pen1_ID && tmp_bufferID2 != (Int32)Multi_Pen2_ID && tmp_bufferID2 != (Int32)Multi_Pen3_ID)
+                                        if (tmp_bufferID2 != 0x0F && tmp_bufferID2 != Multi_Pen1_ID && tmp_bufferID2 != Multi_Pen2_ID && tmp_bufferID2 != Multi_Pen3_ID)
                                         {
                                             Multi_Pen4_ID_Chk_Is = true;
                                             Multi_Pen4_ID = tmp_bufferID2;
@@ -1396,14 +1394,14 @@ namespace SP3connector
                                         else
                                         {
 
-                                            if (tmp_bufferID3 != 0x0F && tmp_bufferID3 != (Int32)Multi_Pen1_ID && tmp_bufferID3 != (Int32)Multi_Pen2_ID && tmp_bufferID3 != (Int32)Multi_Pen3_ID)
+                                            if (tmp_bufferID3 != 0x0F && tmp_bufferID3 != Multi_Pen1_ID && tmp_bufferID3 != Multi_Pen2_ID && tmp_bufferID3 != Multi_Pen3_ID)
                                             {
                                                 Multi_Pen4_ID_Chk_Is = true;
                                                 Multi_Pen4_ID = tmp_bufferID3;
                                             }
                                             else
                                             {
-                                                if (tmp_bufferID4 != 0x0F && tmp_bufferID4 != (Int32)Multi_Pen1_ID && tmp_bufferID4 != (Int32)Multi_Pen2_ID && tmp_bufferID4 != (Int32)Multi_Pen3_ID)
+                                                if (tmp_bufferID4 != 0x0F && tmp_bufferID4 != Multi_Pen1_ID && tmp_bufferID4 != Multi_Pen2_ID && tmp_bufferID4 != Multi_Pen3_ID)
                                                 {
                                                     Multi_Pen4_ID_Chk_Is = true;
                                                     Multi_Pen4_ID = tmp_bufferID4;
@@ -3442,8 +3440,8 @@ namespace SP3connector
                     {
                         try
                         {
-                            float canvasX = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                            float canvasY = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                            float canvasX = buffer[2] + 256 * buffer[3];
+                            float canvasY = buffer[4] + 256 * buffer[5];
 
                             warper.warp(canvasX, canvasY, ref x2, ref y2);
                             rX = (int)x2;
@@ -3471,8 +3469,8 @@ namespace SP3connector
                         try
                         {
                             Timer_Temp.Enabled = false;
-                            float previewX = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                            float previewY = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                            float previewX = buffer[2] + 256 * buffer[3];
+                            float previewY = buffer[4] + 256 * buffer[5];
                             // This uses the same centred 706x436 preview box as report 0x50, but
                             // it has no stray-light or auto-calibration branch.
                             previewX = (Int32)(previewX * 706f / 1410f + (screenWidth / 2f - 353f));
@@ -3499,8 +3497,8 @@ namespace SP3connector
                         // Unlike 0x50, auto-calibration here gets no warped point. The manual
                         // modes warp with their own screen's calibration before taking the source
                         // data.
-                        x = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                        y = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                        x = buffer[2] + 256 * buffer[3];
+                        y = buffer[4] + 256 * buffer[5];
 
                         if (AutoCalibrationMode_Is == true)
                         {
@@ -3537,8 +3535,8 @@ namespace SP3connector
                                 Timer_Temp.Enabled = false;
                                 screenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
                                 screenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
-                                x = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                                y = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                                x = buffer[2] + 256 * buffer[3];
+                                y = buffer[4] + 256 * buffer[5];
 
                                 warper.warp(x, y, ref x2, ref y2);
                                 listBox2.Items.Insert(0, "ID_Main_Screen : " + DualScreen_ID_Main.ToString());
@@ -3546,8 +3544,8 @@ namespace SP3connector
                                 // sending. For example, x2 = 960 on a 1920-wide screen gives 512.
                                 // The edge checks below still compare against the real screen
                                 // size.
-                                x2 = (int)((double)(x2 * 1024f / (float)screenWidth));
-                                y2 = (int)((double)(y2 * 768f / (float)screenHeight));
+                                x2 = (int)(x2 * 1024f / screenWidth);
+                                y2 = (int)(y2 * 768f / screenHeight);
                                 // In this path the edge test runs only while
                                 // Point_Outside_GetReadyToSendMessage is set. The stop is exactly
                                 // at the edge, with no 10-pixel margin.
@@ -3670,8 +3668,8 @@ namespace SP3connector
                                 // The flag stays set, so later 0x50 reports also use the hook and
                                 // the extended calibration.
                                 Use_Mouse_Hook_Is = true;
-                                x = (ushort)((buffer[2]) + 256 * (buffer[3]));
-                                y = (ushort)((buffer[4]) + 256 * (buffer[5]));
+                                x = buffer[2] + 256 * buffer[3];
+                                y = buffer[4] + 256 * buffer[5];
 
                                 warper_extend.warp(x, y, ref x2, ref y2);
                                 Extension_Screen();
