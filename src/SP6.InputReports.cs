@@ -627,12 +627,9 @@ namespace SP3connector
 
                     if (nRF_Canvas_Mode_Is == true)
                     {
-                        float canvasX = buffer[2] + 256 * buffer[3];
-                        float canvasY = buffer[4] + 256 * buffer[5];
-
                         // warp maps the camera coordinates into screen coordinates using the
                         // current calibration.
-                        warper.warp(canvasX, canvasY, ref x2, ref y2);
+                        warper.warp(buffer[2] + 256 * buffer[3], buffer[4] + 256 * buffer[5], ref x2, ref y2);
                         rX = (int)x2;
                         rY = (int)y2;
 
@@ -3440,10 +3437,7 @@ namespace SP3connector
                     {
                         try
                         {
-                            float canvasX = buffer[2] + 256 * buffer[3];
-                            float canvasY = buffer[4] + 256 * buffer[5];
-
-                            warper.warp(canvasX, canvasY, ref x2, ref y2);
+                            warper.warp(buffer[2] + 256 * buffer[3], buffer[4] + 256 * buffer[5], ref x2, ref y2);
                             rX = (int)x2;
                             rY = (int)y2;
 
