@@ -3285,7 +3285,7 @@ namespace SP3connector
                 {
                     // A pending noise-ratio read is satisfied by the first reply marked 0x79. The
                     // flag is cleared so later replies do not overwrite it.
-                    if ((buffer[3] == 0x79) && (CG3101_Noisy_Ratio_Data_Is == true))
+                    if ((buffer[3] == CG_bin_addr) && (CG3101_Noisy_Ratio_Data_Is == true))
                     {
                         CG3101_Noisy_Ratio_Data_Is = false;
                         Get_CG3101_Noisy_Ratio_Data = buffer[4];
@@ -3295,7 +3295,7 @@ namespace SP3connector
                         // During preview, replies marked 0x79 update the noise-ratio label. Values
                         // 0x1C..0x20 are shown as steps 1..5. Any other reply asks the camera
                         // again with nRF_CG_ReadData.
-                        if (buffer[3] == 0x79)
+                        if (buffer[3] == CG_bin_addr)
                         {
                             if (buffer[2] == 0x00)
                             {
