@@ -230,10 +230,10 @@ namespace SP3connector
             try
             {
                 this.listBox2.Items.Insert(0, " AutoC_Source/AutoCalibrationState == " + this.AutoCalibrationState.ToString( ));
-                PointF tf;
-                PointF tf2;
-                PointF tf3;
-                PointF tf4;
+                PointF average0;
+                PointF average1;
+                PointF average2;
+                PointF average3;
                 switch (this.AutoCalibrationState)
                 {
                     case 1:
@@ -246,9 +246,9 @@ namespace SP3connector
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].X = this.x;
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].Y = this.y;
                             this.AvgBufferIndex++;
-                            tf = this.AutoC_Average(this.AvgAmount);
-                            this.srcX[0] = tf.X;
-                            this.srcY[0] = tf.Y;
+                            average0 = this.AutoC_Average(this.AvgAmount);
+                            this.srcX[0] = average0.X;
+                            this.srcY[0] = average0.Y;
                         }
                         else if (this.AC_count > (int_AutoC_Circle_radius +1))
                         {
@@ -279,9 +279,9 @@ namespace SP3connector
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].X = this.x;
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].Y = this.y;
                             this.AvgBufferIndex++;
-                            tf2 = this.AutoC_Average(this.AvgAmount);
-                            this.srcX[1] = tf2.X;
-                            this.srcY[1] = tf2.Y;
+                            average1 = this.AutoC_Average(this.AvgAmount);
+                            this.srcX[1] = average1.X;
+                            this.srcY[1] = average1.Y;
                         }
                         else if (this.AC_count > 31)
                         {
@@ -308,9 +308,9 @@ namespace SP3connector
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].X = this.x;
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].Y = this.y;
                             this.AvgBufferIndex++;
-                            tf3 = this.AutoC_Average(this.AvgAmount);
-                            this.srcX[2] = tf3.X;
-                            this.srcY[2] = tf3.Y;
+                            average2 = this.AutoC_Average(this.AvgAmount);
+                            this.srcX[2] = average2.X;
+                            this.srcY[2] = average2.Y;
                         }
                         else if (this.AC_count > 31)
                         {
@@ -337,9 +337,9 @@ namespace SP3connector
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].X = this.x;
                             this.AvgBuffer[this.AvgBufferIndex % AvgBufferSize].Y = this.y;
                             this.AvgBufferIndex++;
-                            tf4 = this.AutoC_Average(this.AvgAmount);
-                            this.srcX[3] = tf4.X;
-                            this.srcY[3] = tf4.Y;
+                            average3 = this.AutoC_Average(this.AvgAmount);
+                            this.srcX[3] = average3.X;
+                            this.srcY[3] = average3.Y;
                         }
                         else if (this.AC_count > 31)
                         {
@@ -610,13 +610,13 @@ namespace SP3connector
                 // The source points are grouped into two pairs: 0 and 1 for the top, 2 and 3 for
                 // the bottom. Comparing how far apart each pair is in X picks which mounting
                 // layout the check assumes.
-                int num = (int)Math.Abs((float)(this.srcX[0] - this.srcX[1]));
-                int num2 = (int)Math.Abs((float)(this.srcX[2] - this.srcX[3]));
-                bool flag = false;
+                int topPairSpread = (int)Math.Abs((float)(this.srcX[0] - this.srcX[1]));
+                int bottomPairSpread = (int)Math.Abs((float)(this.srcX[2] - this.srcX[3]));
+                bool failed = false;
                 // When the top pair is narrower than the bottom pair, the expected quadrants are
                 // taken from the front layout. The X order of points 0 and 1 then decides between
                 // front and rear.
-                if (num < num2)
+                if (topPairSpread < bottomPairSpread)
                 {
                     if (this.srcX[0] < this.srcX[1])
                     {
@@ -629,58 +629,58 @@ namespace SP3connector
                             // The first point that fails starts the retry logic and ends the
                             // check. The remaining points are not tested.
                             this.AutoCalibration_Unexpected_Error();
-                            flag = true;
+                            failed = true;
                         }
                         else if ((((this.srcX[1] < (this.screenWidth * 0.5)) || (this.srcX[1] > (this.screenWidth * 1.4))) || (this.srcY[1] < (this.screenHeight * 0.01))) || (this.srcY[1] > (this.screenHeight * 0.5)))
                         {
                             this.listBox2.Items.Insert(0, "front 1");
                             this.AutoCalibration_Unexpected_Error();
-                            flag = true;
+                            failed = true;
                         }
                         else if ((((this.srcX[2] < (this.screenWidth * 0.01)) || (this.srcX[2] > (this.screenWidth * 0.5))) || (this.srcY[2] < (this.screenHeight * 0.5))) || (this.srcY[2] > (this.screenHeight * 1.4)))
                         {
                             this.listBox2.Items.Insert(0, "front 2");
                             this.AutoCalibration_Unexpected_Error();
-                            flag = true;
+                            failed = true;
                         }
                         else if ((((this.srcX[3] < (this.screenWidth * 0.5)) || (this.srcX[3] > (this.screenWidth * 1.4))) || (this.srcY[3] < (this.screenHeight * 0.5))) || (this.srcY[3] > (this.screenHeight * 1.4)))
                         {
                             this.listBox2.Items.Insert(0, "front 3");
                             this.AutoCalibration_Unexpected_Error();
-                            flag = true;
+                            failed = true;
                         }
                         else
                         {
-                            flag = false;
+                            failed = false;
                         }
                     }
                     else if ((((this.srcX[0] < (this.screenWidth * 0.5)) || (this.srcX[0] > (this.screenWidth * 1.4))) || (this.srcY[0] < (this.screenHeight * 0.01))) || (this.srcY[0] > (this.screenHeight * 0.5)))
                     {
                         this.listBox2.Items.Insert(0, "rear 0");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else if ((((this.srcX[1] < (this.screenWidth * 0.01)) || (this.srcX[1] > (this.screenWidth * 0.5))) || (this.srcY[1] < (this.screenHeight * 0.01))) || (this.srcY[1] > (this.screenHeight * 0.5)))
                     {
                         this.listBox2.Items.Insert(0, "rear 1");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else if ((((this.srcX[2] < (this.screenWidth * 0.5)) || (this.srcX[2] > (this.screenWidth * 1.4))) || (this.srcY[2] < (this.screenHeight * 0.5))) || (this.srcY[2] > (this.screenHeight * 1.4)))
                     {
                         this.listBox2.Items.Insert(0, "rear 2");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else if ((((this.srcX[3] < (this.screenWidth * 0.01)) || (this.srcX[3] > (this.screenWidth * 0.5))) || (this.srcY[3] < (this.screenHeight * 0.5))) || (this.srcY[3] > (this.screenHeight * 1.4)))
                     {
                         this.listBox2.Items.Insert(0, "rear 3");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else
                     {
-                        flag = false;
+                        failed = false;
                     }
                 }
                 else if (this.srcX[2] < this.srcX[3])
@@ -689,62 +689,62 @@ namespace SP3connector
                     {
                         this.listBox2.Items.Insert(0, "ceiling and rear 0");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else if ((((this.srcX[1] < (this.screenWidth * 0.5)) || (this.srcX[1] > (this.screenWidth * 1.4))) || (this.srcY[1] < (this.screenHeight * 0.5))) || (this.srcY[1] > (this.screenHeight * 1.4)))
                     {
                         this.listBox2.Items.Insert(0, "ceiling and rear 1");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else if ((((this.srcX[2] < (this.screenWidth * 0.01)) || (this.srcX[2] > (this.screenWidth * 0.5))) || (this.srcY[2] < (this.screenHeight * 0.01))) || (this.srcY[2] > (this.screenHeight * 0.5)))
                     {
                         this.listBox2.Items.Insert(0, "ceiling and rear 2");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else if ((((this.srcX[3] < (this.screenWidth * 0.5)) || (this.srcX[3] > (this.screenWidth * 1.4))) || (this.srcY[3] < (this.screenHeight * 0.01))) || (this.srcY[3] > (this.screenHeight * 0.5)))
                     {
                         this.listBox2.Items.Insert(0, "ceiling and rear 3");
                         this.AutoCalibration_Unexpected_Error();
-                        flag = true;
+                        failed = true;
                     }
                     else
                     {
-                        flag = false;
+                        failed = false;
                     }
                 }
                 else if ((((this.srcX[0] < (this.screenWidth * 0.5)) || (this.srcX[0] > (this.screenWidth * 1.4))) || (this.srcY[0] < (this.screenHeight * 0.5))) || (this.srcY[0] > (this.screenHeight * 1.4)))
                 {
                     this.listBox2.Items.Insert(0, "front and ceiling 0");
                     this.AutoCalibration_Unexpected_Error();
-                    flag = true;
+                    failed = true;
                 }
                 else if ((((this.srcX[1] < (this.screenWidth * 0.01)) || (this.srcX[1] > (this.screenWidth * 0.5))) || (this.srcY[1] < (this.screenHeight * 0.5))) || (this.srcY[1] > (this.screenHeight * 1.4)))
                 {
                     this.listBox2.Items.Insert(0, "front and ceiling 1");
                     this.AutoCalibration_Unexpected_Error();
-                    flag = true;
+                    failed = true;
                 }
                 else if ((((this.srcX[2] < (this.screenWidth * 0.5)) || (this.srcX[2] > (this.screenWidth * 1.4))) || (this.srcY[2] < (this.screenHeight * 0.01))) || (this.srcY[2] > (this.screenHeight * 0.5)))
                 {
                     this.listBox2.Items.Insert(0, "front and ceiling 2");
                     this.AutoCalibration_Unexpected_Error();
-                    flag = true;
+                    failed = true;
                 }
                 else if ((((this.srcX[3] < (this.screenWidth * 0.01)) || (this.srcX[3] > (this.screenWidth * 0.5))) || (this.srcY[3] < (this.screenHeight * 0.01))) || (this.srcY[3] > (this.screenHeight * 0.5)))
                 {
                     this.listBox2.Items.Insert(0, "front and ceiling 3");
                     this.AutoCalibration_Unexpected_Error();
-                    flag = true;
+                    failed = true;
                 }
                 else
                 {
-                    flag = false;
+                    failed = false;
                 }
                 // True means a failure was found and the retry or exit path has already been
                 // started. The caller must not go on to compute the warp.
-                return flag;
+                return failed;
             }
             catch (Exception exception)
             {
@@ -756,28 +756,28 @@ namespace SP3connector
         {
             try
             {
-                PointF tf = new PointF(0f, 0f);
+                PointF average = new PointF(0f, 0f);
                 // Only the last AvgAmount samples are averaged. Before that many exist, all
                 // samples stored so far are used. Example: index 3 and AvgAmount 8 give start 0
                 // and count 3.
-                int num = this.AvgBufferIndex - AvgAmount;
-                if (num < 0)
+                int first = this.AvgBufferIndex - AvgAmount;
+                if (first < 0)
                 {
-                    num = 0;
+                    first = 0;
                 }
                 // If AvgBufferIndex is 0 the count is 0, and the float division yields NaN rather
                 // than throwing.
-                int num2 = this.AvgBufferIndex - num;
-                for (int i = num; i < this.AvgBufferIndex; i++)
+                int count = this.AvgBufferIndex - first;
+                for (int i = first; i < this.AvgBufferIndex; i++)
                 {
                     // The modulo wraps the index around the buffer. This holds only if AvgAmount
                     // is no larger than AvgBufferSize; otherwise old slots are summed twice.
-                    tf.X += this.AvgBuffer[i % AvgBufferSize].X;
-                    tf.Y += this.AvgBuffer[i % AvgBufferSize].Y;
+                    average.X += this.AvgBuffer[i % AvgBufferSize].X;
+                    average.Y += this.AvgBuffer[i % AvgBufferSize].Y;
                 }
-                tf.X /= (float)num2;
-                tf.Y /= (float)num2;
-                return tf;
+                average.X /= (float)count;
+                average.Y /= (float)count;
+                return average;
             }
             catch (Exception exception)
             {
@@ -789,15 +789,15 @@ namespace SP3connector
         {
             try
             {
-                int num;
-                int num2 = 0xff;
+                int major;
+                int minor = 0xff;
                 // The high nibble is the major version and the low nibble is the minor version.
                 // Example: 0x93 gives 9.3.
-                num = decimal.ToInt32((decimal)(dongle_ver >> 4));
-                num2 = decimal.ToInt32((decimal)(dongle_ver & 15));
-                this.dongle_version = "SP6 USB Dongle, Version. " + num.ToString() + "." + num2.ToString();
+                major = decimal.ToInt32((decimal)(dongle_ver >> 4));
+                minor = decimal.ToInt32((decimal)(dongle_ver & 15));
+                this.dongle_version = "SP6 USB Dongle, Version. " + major.ToString() + "." + minor.ToString();
                 // Major versions above 7 set the 4-pen gain flag. Nothing here clears it again.
-                if (num > 7)
+                if (major > 7)
                 {
                     this.suitable_version_for_4pens_gain_Is = true;
                 }
@@ -805,12 +805,12 @@ namespace SP3connector
                 // camera version is blanked.
                 if (!this.nRF_SP6_Wireless_Model_Is)
                 {
-                    this.dongle_version = "SP6 Main Board, Version. " + num.ToString() + "." + num2.ToString();
+                    this.dongle_version = "SP6 Main Board, Version. " + major.ToString() + "." + minor.ToString();
                     this.cmos_version = " ";
                 }
                 // From major version 9, both corrections are on. Below that, lens correction
                 // follows the WA model checkbox.
-                if (num >= 9)
+                if (major >= 9)
                 {
                     this.Run_Auto_Calibration_Correction_Is = true;
                     this.Run_Lens_Distortion_Correction_Is = true;
@@ -838,12 +838,12 @@ namespace SP3connector
 
         private void nRF_CMOS_Version(byte cmos_ver)
         {
-            int num2 = 0xff;
-            num2 = decimal.ToInt32((decimal)cmos_ver);
+            int minor = 0xff;
+            minor = decimal.ToInt32((decimal)cmos_ver);
             // The byte is split the same way as the receiver version. Example: 0x21 gives 2.1.
-            int num = decimal.ToInt32((decimal)(num2 >> 4));
-            num2 = decimal.ToInt32((decimal)(num2 & 15));
-            this.cmos_version = "SP6 Main Board, Version. " + num.ToString() + "." + num2.ToString();
+            int major = decimal.ToInt32((decimal)(minor >> 4));
+            minor = decimal.ToInt32((decimal)(minor & 15));
+            this.cmos_version = "SP6 Main Board, Version. " + major.ToString() + "." + minor.ToString();
             // The version is shown only when the receiver supports 4-pen gain and the pairing data
             // is ready. Otherwise a blank string is shown.
             if (!this.suitable_version_for_4pens_gain_Is)

@@ -175,17 +175,17 @@ namespace SP3connector
         /// </summary>
         private void Message_AutoCalibration_Failure()
         {
-            DetectInterfereForm DetectInterfereForm1 = new DetectInterfereForm();
-            DetectInterfereForm1.Text = "Auto Calibration...";
-            DetectInterfereForm1.timer1.Interval = 3000;
-            DetectInterfereForm1.Width = 400;
-            DetectInterfereForm1.Label_Warning.Text = Msg_AutoCalibration_Fail;
+            DetectInterfereForm warning = new DetectInterfereForm();
+            warning.Text = "Auto Calibration...";
+            warning.timer1.Interval = 3000;
+            warning.Width = 400;
+            warning.Label_Warning.Text = Msg_AutoCalibration_Fail;
             // Centres the warning label horizontally in the 400 px width and places it at one
             // third of the height.
-            DetectInterfereForm1.Label_Warning.Location = new Point((DetectInterfereForm1.Width - DetectInterfereForm1.Label_Warning.Width) / 2,
-                                                                     DetectInterfereForm1.Height / 3);
-            DetectInterfereForm1.ShowDialog();
-            DetectInterfereForm1.Dispose();
+            warning.Label_Warning.Location = new Point((warning.Width - warning.Label_Warning.Width) / 2,
+                                                                     warning.Height / 3);
+            warning.ShowDialog();
+            warning.Dispose();
         }
 
         #endregion
@@ -313,14 +313,14 @@ namespace SP3connector
                     uint Report_ByteWritten = 0;
                     // The output report is sized to the device's output report length, so unused
                     // bytes stay zero. The length must be at least 4 for the bytes set below.
-                    byte[] InReportBuffer = new byte[OpenCapabilities.OutputReportByteLength];
+                    byte[] OutputReportBuffer = new byte[OpenCapabilities.OutputReportByteLength];
                     // Byte 0 is the report ID (0), byte 1 is the 0x67 command, byte 2 selects 1 =
                     // read, and byte 3 is the register address.
-                    InReportBuffer[0] = 0x00;
-                    InReportBuffer[1] = 0x67;
-                    InReportBuffer[2] = 0x01;
-                    InReportBuffer[3] = CG_addr;
-                    Win32Api.WriteFile(OpenHIDHandle, InReportBuffer, OpenCapabilities.OutputReportByteLength, out Report_ByteWritten,
+                    OutputReportBuffer[0] = 0x00;
+                    OutputReportBuffer[1] = 0x67;
+                    OutputReportBuffer[2] = 0x01;
+                    OutputReportBuffer[3] = CG_addr;
+                    Win32Api.WriteFile(OpenHIDHandle, OutputReportBuffer, OpenCapabilities.OutputReportByteLength, out Report_ByteWritten,
                                                        IntPtr.Zero);
                 }
             }
@@ -346,17 +346,17 @@ namespace SP3connector
 
                     uint Report_ByteWritten = 0;
 
-                    byte[] InReportBuffer = new byte[OpenCapabilities.OutputReportByteLength];
+                    byte[] OutputReportBuffer = new byte[OpenCapabilities.OutputReportByteLength];
                     // Same layout as the read report, but byte 2 is 0 (write) and byte 4 carries
                     // the value. The report needs at least 5 bytes.
-                    InReportBuffer[0] = 0x00;
+                    OutputReportBuffer[0] = 0x00;
 
-                    InReportBuffer[1] = 0x67;
-                    InReportBuffer[2] = 0x00;
-                    InReportBuffer[3] = CG_addr;
-                    InReportBuffer[4] = CG_data;
+                    OutputReportBuffer[1] = 0x67;
+                    OutputReportBuffer[2] = 0x00;
+                    OutputReportBuffer[3] = CG_addr;
+                    OutputReportBuffer[4] = CG_data;
 
-                    Win32Api.WriteFile(OpenHIDHandle, InReportBuffer, OpenCapabilities.OutputReportByteLength, out Report_ByteWritten,
+                    Win32Api.WriteFile(OpenHIDHandle, OutputReportBuffer, OpenCapabilities.OutputReportByteLength, out Report_ByteWritten,
                                                        IntPtr.Zero);
                 }
             }
@@ -560,9 +560,9 @@ namespace SP3connector
 
         /// <summary>
         /// Builds a borderless black window that fills the screen for the CMOS area preview, then
-        /// adds the markers in Part2.
+        /// adds the markers in nRF_Preview_CmosArea_Initial_Markers.
         /// </summary>
-        private void nRF_Preview_CmosArea_Initial_Part1()
+        private void nRF_Preview_CmosArea_Initial_Form()
         {
             try
             {
@@ -599,7 +599,7 @@ namespace SP3connector
                 nRF_PreviewPosition_Form.Activate();
                 nRF_PreviewPosition_Form.FormBorderStyle = FormBorderStyle.None;
                 nRF_PreviewPosition_Form.WindowState = FormWindowState.Maximized;
-                nRF_Preview_CmosArea_Initial_Part2();
+                nRF_Preview_CmosArea_Initial_Markers();
             }
             catch (Exception err)
             {
@@ -607,7 +607,7 @@ namespace SP3connector
             }
         }
 
-        private void nRF_Preview_CmosArea_Initial_Part2()
+        private void nRF_Preview_CmosArea_Initial_Markers()
         {
             try
             {
@@ -709,8 +709,8 @@ namespace SP3connector
             try
             {
                 listBox2.Items.Clear();
-                byte int_CG_Addr;
-                byte int_CG_Data;
+                byte CG_Addr;
+                byte CG_Data;
                 // Hex is written without padding here. The write branch below pads values under 16
                 // to two digits.
                 string Convert_CG_Addr = Convert.ToString((int)num_Gain_Addr.Value, 16);
@@ -726,22 +726,22 @@ namespace SP3connector
                     nRF_CG_WriteData((byte)num_Gain_Addr.Value, (byte)num_Gain_Data.Value);
                     nRF_CG_ReadData((byte)num_Gain_Addr.Value);
 
-                    int_CG_Addr = (byte)num_Gain_Addr.Value;
-                    int_CG_Data = (byte)num_Gain_Data.Value;
+                    CG_Addr = (byte)num_Gain_Addr.Value;
+                    CG_Data = (byte)num_Gain_Data.Value;
 
                     listBox2.Items.Insert(0x00, " * Write Mode");
 
                     // Adds a leading zero for single hex digits. Example: 10 is shown as "0x0a
                     // (10)".
                     if (num_Gain_Addr.Value < 16)
-                        listBox2.Items.Insert(0x01, "Addr : 0x0" + Convert.ToString(int_CG_Addr, 16) + "   (" + Convert.ToString(int_CG_Addr, 10) + ")");
+                        listBox2.Items.Insert(0x01, "Addr : 0x0" + Convert.ToString(CG_Addr, 16) + "   (" + Convert.ToString(CG_Addr, 10) + ")");
                     else
-                        listBox2.Items.Insert(0x01, "Addr : 0x" + Convert.ToString(int_CG_Addr, 16) + "   (" + Convert.ToString(int_CG_Addr, 10) + ")");
+                        listBox2.Items.Insert(0x01, "Addr : 0x" + Convert.ToString(CG_Addr, 16) + "   (" + Convert.ToString(CG_Addr, 10) + ")");
 
                     if (num_Gain_Data.Value < 16)
-                        listBox2.Items.Insert(0x02, "Value : 0x0" + Convert.ToString(int_CG_Data, 16) + "   (" + Convert.ToString(int_CG_Data, 10) + ")");
+                        listBox2.Items.Insert(0x02, "Value : 0x0" + Convert.ToString(CG_Data, 16) + "   (" + Convert.ToString(CG_Data, 10) + ")");
                     else
-                        listBox2.Items.Insert(0x02, "Value : 0x" + Convert.ToString(int_CG_Data, 16) + "   (" + Convert.ToString(int_CG_Data, 10) + ")");
+                        listBox2.Items.Insert(0x02, "Value : 0x" + Convert.ToString(CG_Data, 16) + "   (" + Convert.ToString(CG_Data, 10) + ")");
                 }
                 else if (radio_GainRead.Checked == true)
                 {
@@ -885,14 +885,14 @@ namespace SP3connector
 
                 Desktop_Hide();
 
-                // Must be set before Part1 runs, because it decides whether Extension_Screen is
+                // Must be set before the form setup runs, because it decides whether Extension_Screen is
                 // applied.
                 vMain_xExtend_mode_Is = true;
                 Menu_Status(1);
                 run_Preview_Position_Is = true;
-                nRF_Preview_CmosArea_Initial_Part1();
+                nRF_Preview_CmosArea_Initial_Form();
 
-                // Cleared again after Part1 returns, since Part2 runs inside Part1.
+                // Cleared again after the form setup returns, since the marker setup runs inside it.
                 Get_Four_More_Points_Is = false;
             }
             catch (Exception err)

@@ -348,14 +348,14 @@ namespace SP3connector
                 // The "Shell.Application" COM object's ToggleDesktop minimises or restores every
                 // window. The 100 ms pause gives the shell time to finish before the caller
                 // continues.
-                object K = Microsoft.VisualBasic.Interaction.CreateObject("Shell.Application");
-                Type results = K.GetType();
-                results.InvokeMember("ToggleDesktop", System.Reflection.BindingFlags.InvokeMethod, null, K, null);
+                object shell = Microsoft.VisualBasic.Interaction.CreateObject("Shell.Application");
+                Type shellType = shell.GetType();
+                shellType.InvokeMember("ToggleDesktop", System.Reflection.BindingFlags.InvokeMethod, null, shell, null);
                 Thread.Sleep(100);
             }
-            catch (Exception M)
+            catch (Exception ex)
             {
-                throw M;
+                throw ex;
             }
 
         }

@@ -349,32 +349,32 @@ namespace SP3connector
 			smoothingBufferIndexD = 0;
 		}
 
-		public bool Check_Point_At_Outside_Send_LightPen_Cmd(float xxx, float yyy)
+		public bool Check_Point_At_Outside_Send_LightPen_Cmd(float pointX, float pointY)
 		{
 			// The side checks are not exclusive, so a corner point can send two commands. The gate
 			// is cleared at the end, so only one batch is sent until something sets it again.
 			// Check_Point_Outside_Is is never cleared here.
 			if (Point_Outside_GetReadyToSendMessage)
 			{
-				if (xxx >= (float)screenWidth && !Use_Mouse_Hook_Is)
+				if (pointX >= (float)screenWidth && !Use_Mouse_Hook_Is)
 				{
 					Point_Outside_GetReadyToSendMessage = true;
 					Send_Message_nRF_CMD_Ready(1111u);
 					Check_Point_Outside_Is = true;
 				}
-				if (xxx <= 0f && !Use_Mouse_Hook_Is)
+				if (pointX <= 0f && !Use_Mouse_Hook_Is)
 				{
 					Point_Outside_GetReadyToSendMessage = true;
 					Send_Message_nRF_CMD_Ready(1112u);
 					Check_Point_Outside_Is = true;
 				}
-				if (yyy >= (float)screenHeight && !Use_Mouse_Hook_Is)
+				if (pointY >= (float)screenHeight && !Use_Mouse_Hook_Is)
 				{
 					Point_Outside_GetReadyToSendMessage = true;
 					Send_Message_nRF_CMD_Ready(1114u);
 					Check_Point_Outside_Is = true;
 				}
-				if (yyy <= 0f && !Use_Mouse_Hook_Is)
+				if (pointY <= 0f && !Use_Mouse_Hook_Is)
 				{
 					Point_Outside_GetReadyToSendMessage = true;
 					Send_Message_nRF_CMD_Ready(1113u);
@@ -545,16 +545,16 @@ namespace SP3connector
 				label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
 				bn_FileName_List_Exit.Enabled = false;
 				listBox2.Items.Clear();
-				string text = dataGridView1.Rows[rowIndex].Cells[0].Value.ToString();
-				if (text.Length == 0)
+				string rowName = dataGridView1.Rows[rowIndex].Cells[0].Value.ToString();
+				if (rowName.Length == 0)
 				{
 					return;
 				}
-				string text2 = CreateAppDataFolder(Environment.SpecialFolder.Personal, "SP6 Driver");
+				string binPath = CreateAppDataFolder(Environment.SpecialFolder.Personal, "SP6 Driver");
 				// The path is the folder plus the textBox1 text plus the row name plus ".bin",
 				// joined with no separator. The folder string must therefore already end with one.
-				text2 = text2 + textBox1.Text + text + ".bin";
-				if (File.Exists(text2))
+				binPath = binPath + textBox1.Text + rowName + ".bin";
+				if (File.Exists(binPath))
 				{
 					Cursor.Current = Cursors.WaitCursor;
 					Cursor.Hide();
@@ -563,7 +563,7 @@ namespace SP3connector
 					StoreFormMessage = 0;
 					// OpenOrCreate cannot create a file here, because File.Exists was checked just
 					// before; the file is opened read-write although it is only read.
-					FileStream input = File.Open(text2, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+					FileStream input = File.Open(binPath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
 					BinaryReader binaryReader = new BinaryReader(input);
 					// Convert.ToInt16 throws OverflowException when the file is longer than 32767
 					// bytes, so only files up to that size can be restored.
@@ -589,7 +589,7 @@ namespace SP3connector
 
 		private void build_Filename_List()
 		{
-			string text = "";
+			string fileName = "";
 			DataTable dataTable = new DataTable();
 			DataColumn column = new DataColumn
 			{
@@ -607,15 +607,15 @@ namespace SP3connector
 			{
 				foreach (string myFile in MyFiles)
 				{
-					text = "";
-					string[] array = myFile.Split(Path.DirectorySeparatorChar);
-					listBox2.Items.Add(array[array.Length - 1]);
-					text = array[array.Length - 1];
+					fileName = "";
+					string[] pathParts = myFile.Split(Path.DirectorySeparatorChar);
+					listBox2.Items.Add(pathParts[pathParts.Length - 1]);
+					fileName = pathParts[pathParts.Length - 1];
 					// This strips the 4-character ".bin" extension from the name. For example,
 					// "room1.bin" becomes "room1".
-					text = text.Remove(text.Length - 4, 4);
+					fileName = fileName.Remove(fileName.Length - 4, 4);
 					dataTable.NewRow();
-					dataTable.Rows.Add(text);
+					dataTable.Rows.Add(fileName);
 					dataGridView1.DataSource = dataTable;
 				}
 				dataGridView1.Columns[0].Width = 175;
@@ -763,12 +763,12 @@ namespace SP3connector
 			try
 			{
 				dataGridView1.Enabled = true;
-				string text2 = textBox_Filename_List.Text = CreateAppDataFolder(Environment.SpecialFolder.Personal, "a");
-				if (Directory.Exists(text2))
+				string folder = textBox_Filename_List.Text = CreateAppDataFolder(Environment.SpecialFolder.Personal, "a");
+				if (Directory.Exists(folder))
 				{
 					// Directory.Delete without recursion throws IOException if the folder is not
 					// empty.
-					Directory.Delete(text2);
+					Directory.Delete(folder);
 				}
 				Show_Form_Layout(0);
 				Menu_Status(3);
@@ -794,9 +794,9 @@ namespace SP3connector
 					// The X spread of the first two source points is compared with the spread of
 					// the last two. The smaller pair, together with its order, picks one of four
 					// camera orientations, numbered 1 to 4.
-					int num = (int)Math.Abs(srcX[0] - srcX[1]);
-					int num2 = (int)Math.Abs(srcX[2] - srcX[3]);
-					if (num < num2)
+					int topPairSpread = (int)Math.Abs(srcX[0] - srcX[1]);
+					int bottomPairSpread = (int)Math.Abs(srcX[2] - srcX[3]);
+					if (topPairSpread < bottomPairSpread)
 					{
 						if (srcX[0] < srcX[1])
 						{
@@ -861,9 +861,9 @@ namespace SP3connector
 			{
 				if (Run_Auto_Calibration_Correction_Is)
 				{
-					int num = (int)Math.Abs(srcX[0] - srcX[1]);
-					int num2 = (int)Math.Abs(srcX[2] - srcX[3]);
-					if (num < num2)
+					int topPairSpread = (int)Math.Abs(srcX[0] - srcX[1]);
+					int bottomPairSpread = (int)Math.Abs(srcX[2] - srcX[3]);
+					if (topPairSpread < bottomPairSpread)
 					{
 						if (srcX[0] < srcX[1])
 						{

@@ -488,7 +488,7 @@ namespace SP3connector
                 Desktop_Hide();
                 vMain_xExtend_mode_Is = true; //main screen 
                 Menu_Status(1);
-                nRF_Preview_CmosArea_Initial_Part1();
+                nRF_Preview_CmosArea_Initial_Form();
 
                 Get_Four_More_Points_Is = false;
             }
@@ -572,7 +572,7 @@ namespace SP3connector
                 Desktop_Hide();
                 vMain_xExtend_mode_Is = false; //extend screen    
                 Menu_Status(1);
-                nRF_Preview_CmosArea_Initial_Part1();
+                nRF_Preview_CmosArea_Initial_Form();
                 Get_Four_More_Points_Is = false;
             }
             catch (Exception ex)

@@ -168,19 +168,19 @@ namespace SP3connector
         private void LoadShrunkImage()
         {
 
-            int num2 = 0;
-            byte[] buffer2 = new byte[64];
+            int bytesRead = 0;
+            byte[] inputReport = new byte[64];
 
 
             int m = 0;
             int n = 0;
 
-            int l0_x;
-            int l0_y;
-            l0_x = 0;
+            int pixelX;
+            int pixelY;
+            pixelX = 0;
             // Rows are filled from the bottom row (59) upward, and x wraps at 80. The last
             // decrement takes y to -1 only after the final pixel, so SetPixel never sees -1.
-            l0_y = 59;
+            pixelY = 59;
 
             // The bitmap is one pixel larger each way because every sample also writes to x+1 and
             // y+1. With x at most 79 and y at most 59, the writes reach 80 and 60.
@@ -195,30 +195,30 @@ namespace SP3connector
             // with first byte 4.
             for (m = 0; m < WIDTH; )
             {
-                // A synchronous ReadFile of one 64-byte input report into buffer2. Stale bytes
+                // A synchronous ReadFile of one 64-byte input report into inputReport. Stale bytes
                 // stay in the buffer if fewer bytes are read; a failed read ends the frame.
-                if (!Win32Api.ReadFile(OpenHIDHandle, buffer2, 64, out num2, ref overlap))
+                if (!Win32Api.ReadFile(OpenHIDHandle, inputReport, 64, out bytesRead, ref overlap))
                 {
                     shrunkImage.Dispose();
                     return;
                 }
 
-                if (buffer2[0] == 4)
+                if (inputReport[0] == 4)
                 {
                     m++;
                     for (n = 1; n <= 60; n++)
                     {
-                        Color first = Color.FromArgb(255, buffer2[n], buffer2[n], buffer2[n]);
-                        shrunkImage.SetPixel(l0_x, l0_y, first);
-                        shrunkImage.SetPixel(l0_x + 1, l0_y, first);
-                        shrunkImage.SetPixel(l0_x, l0_y + 1, first);
-                        shrunkImage.SetPixel(l0_x + 1, l0_y + 1, first);
-                        l0_x++;
-                        if (l0_x == 80)
+                        Color pixelColor = Color.FromArgb(255, inputReport[n], inputReport[n], inputReport[n]);
+                        shrunkImage.SetPixel(pixelX, pixelY, pixelColor);
+                        shrunkImage.SetPixel(pixelX + 1, pixelY, pixelColor);
+                        shrunkImage.SetPixel(pixelX, pixelY + 1, pixelColor);
+                        shrunkImage.SetPixel(pixelX + 1, pixelY + 1, pixelColor);
+                        pixelX++;
+                        if (pixelX == 80)
                         {
 
-                            l0_x = 0;
-                            l0_y--;
+                            pixelX = 0;
+                            pixelY--;
 
                         }
 
@@ -356,7 +356,7 @@ namespace SP3connector
                 throw ex;
             }
         }
-        private void nRF_hello_Extend(byte hELLO_Ext_Index)
+        private void nRF_hello_Extend(byte Hello_Ext_Index)
         {
             try
             {
@@ -368,7 +368,7 @@ namespace SP3connector
                     byte[] HID_Data = { 0, 0x68, 0x00, 0x45, 0x4c, 0x4c, 0x4f };
                     // Same as nRF_Hello but with its own command byte and pattern. Byte 2 carries
                     // the index.
-                    HID_Data[2] = hELLO_Ext_Index;
+                    HID_Data[2] = Hello_Ext_Index;
                     Array.Resize(ref HID_Data, OpenCapabilities.OutputReportByteLength);
                     Win32Api.WriteFile(OpenHIDHandle, HID_Data, OpenCapabilities.OutputReportByteLength, out byteswritten, IntPtr.Zero);
                 }
