@@ -38,10 +38,10 @@ namespace SP3connector
                         // 80 pixel circle is drawn 40 pixels up and left so its centre matches.
                         // Example: width 1920 and margin 0.1 give a centre of 192 and a circle
                         // drawn from 152.
-                        this.x = (int)(((float)this.screenWidth) * this.calibrationMargin);
-                        this.y = (int)(((float)this.screenHeight) * this.calibrationMargin);
+                        this.x = (int)(this.screenWidth * this.calibrationMargin);
+                        this.y = (int)(this.screenHeight * this.calibrationMargin);
                         this.nRF_AutoCalibration_Form.Refresh();
-                        this.AutoCalibration_Targer_Position((int)(((float)this.screenWidth) * this.calibrationMargin) - 40, (int)(((float)this.screenHeight) * this.calibrationMargin) - 40);
+                        this.AutoCalibration_Targer_Position((int)(this.screenWidth * this.calibrationMargin) - 40, (int)(this.screenHeight * this.calibrationMargin) - 40);
                         this.dstX[0] = this.x;
                         this.dstY[0] = this.y;
                         // The sample counter is reset for every target, so each target's sampling
@@ -54,11 +54,11 @@ namespace SP3connector
                         this.nRF_Timer.Interval = 2000; //2[s]
                         this.nRF_Timer.Enabled = true;
                         this.x = (this.screenWidth - (this.screenWidth * this.calibrationMargin));
-                        this.y = (int)(((float)this.screenHeight) * this.calibrationMargin);
+                        this.y = (int)(this.screenHeight * this.calibrationMargin);
                         this.nRF_AutoCalibration_Form.Refresh();
                         // The -1 and +2 shift this circle from the exact 40 pixel offset used by
                         // the other corners.
-                        this.AutoCalibration_Targer_Position((int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + 40 - 1)), (int)(((float)this.screenHeight) * this.calibrationMargin) - 40 + 2);
+                        this.AutoCalibration_Targer_Position((int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + 40 - 1)), (int)(this.screenHeight * this.calibrationMargin) - 40 + 2);
                         this.dstX[1] = this.x;
                         this.dstY[1] = this.y;
                         this.AC_count = 0;
@@ -68,10 +68,10 @@ namespace SP3connector
                         this.AutoCalibration_TimeUp_Is = true;
                         this.nRF_Timer.Interval = 2000; //2[s]
                         this.nRF_Timer.Enabled = true;
-                        this.x = (int)(((float)this.screenWidth) * this.calibrationMargin);
-                        this.y = this.screenHeight - (int)(((float)this.screenHeight) * this.calibrationMargin);
+                        this.x = (int)(this.screenWidth * this.calibrationMargin);
+                        this.y = this.screenHeight - (int)(this.screenHeight * this.calibrationMargin);
                         this.nRF_AutoCalibration_Form.Refresh();
-                        this.AutoCalibration_Targer_Position((int)(((float)this.screenWidth) * this.calibrationMargin - 40), (int)(((float)this.screenHeight) - (((float)this.screenHeight) * this.calibrationMargin + 40)));
+                        this.AutoCalibration_Targer_Position((int)(this.screenWidth * this.calibrationMargin - 40), (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + 40)));
                         this.dstX[2] = this.x;
                         this.dstY[2] = this.y;
                         this.AC_count = 0;
@@ -81,10 +81,10 @@ namespace SP3connector
                         this.AutoCalibration_TimeUp_Is = true;
                         this.nRF_Timer.Interval = 2000; //2[s]
                         this.nRF_Timer.Enabled = true;
-                        this.x = this.screenWidth - (int)(((float)this.screenWidth) * this.calibrationMargin);
-                        this.y = this.screenHeight - (int)(((float)this.screenHeight) * this.calibrationMargin);
+                        this.x = this.screenWidth - (int)(this.screenWidth * this.calibrationMargin);
+                        this.y = this.screenHeight - (int)(this.screenHeight * this.calibrationMargin);
                         this.nRF_AutoCalibration_Form.Refresh();
-                        this.AutoCalibration_Targer_Position((int)(((float)this.screenWidth) - (((float)this.screenWidth) * this.calibrationMargin + 40)), (int)(((float)this.screenHeight) - (((float)this.screenHeight) * this.calibrationMargin + 40)));
+                        this.AutoCalibration_Targer_Position((int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + 40)), (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + 40)));
                         this.dstX[3] = this.x;
                         this.dstY[3] = this.y;
                         this.AC_count = 0;
@@ -103,17 +103,17 @@ namespace SP3connector
                         this.x = (this.screenWidth - (this.screenWidth * this.calibrationMargin));
                         this.y = ((this.screenHeight * this.calibrationMargin));
                         this.xx1 = (int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + 40));
-                        this.yy1 = ((int)(((float)this.screenHeight) * this.calibrationMargin)) - 40;
+                        this.yy1 = ((int)(this.screenHeight * this.calibrationMargin)) - 40;
                         this.dstX[1] = this.x;
                         this.dstY[1] = this.y;
                         this.x = (int)(this.screenWidth * this.calibrationMargin);
-                        this.y = this.screenHeight - (int)(((float)this.screenHeight) * this.calibrationMargin);
+                        this.y = this.screenHeight - (int)(this.screenHeight * this.calibrationMargin);
                         this.xx2 = (int)(this.screenWidth * this.calibrationMargin - 40);
                         this.yy2 = (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + 40));
                         this.dstX[2] = this.x;
                         this.dstY[2] = this.y;
-                        this.x = this.screenWidth - (int)(((float)this.screenWidth) * this.calibrationMargin);
-                        this.y = this.screenHeight - (int)(((float)this.screenHeight) * this.calibrationMargin);
+                        this.x = this.screenWidth - (int)(this.screenWidth * this.calibrationMargin);
+                        this.y = this.screenHeight - (int)(this.screenHeight * this.calibrationMargin);
                         this.xx3 = (int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + 40));
                         this.yy3 = (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + 40));
                         // Refresh clears the form before the three targets are drawn on it.
@@ -508,7 +508,7 @@ namespace SP3connector
                 SolidBrush brush = new SolidBrush(Color.FromArgb(0, 0, 0));
                 
                 graphics.FillEllipse(brush, ((int)this.screenWidth / 2) - circleRadius , ((int)this.screenHeight / 2) - circleRadius , circleDiameter, circleDiameter );
-                graphics.FillEllipse(brush, (int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + circleRadius)), ((int)(((float)this.screenHeight) * this.calibrationMargin)) - circleRadius , circleDiameter, circleDiameter );
+                graphics.FillEllipse(brush, (int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + circleRadius)), ((int)(this.screenHeight * this.calibrationMargin)) - circleRadius , circleDiameter, circleDiameter );
                 graphics.FillEllipse(brush, (int)(this.screenWidth * this.calibrationMargin - circleRadius ), (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + circleRadius)), circleDiameter, circleDiameter );
                 graphics.FillEllipse(brush, (int)(this.screenWidth - (this.screenWidth * this.calibrationMargin + circleRadius)), (int)(this.screenHeight - (this.screenHeight * this.calibrationMargin + circleRadius)), circleDiameter, circleDiameter);
                 graphics.Dispose();
@@ -610,8 +610,8 @@ namespace SP3connector
                 // The source points are grouped into two pairs: 0 and 1 for the top, 2 and 3 for
                 // the bottom. Comparing how far apart each pair is in X picks which mounting
                 // layout the check assumes.
-                int topPairSpread = (int)Math.Abs((float)(this.srcX[0] - this.srcX[1]));
-                int bottomPairSpread = (int)Math.Abs((float)(this.srcX[2] - this.srcX[3]));
+                int topPairSpread = (int)Math.Abs(this.srcX[0] - this.srcX[1]);
+                int bottomPairSpread = (int)Math.Abs(this.srcX[2] - this.srcX[3]);
                 bool failed = false;
                 // When the top pair is narrower than the bottom pair, the expected quadrants are
                 // taken from the front layout. The X order of points 0 and 1 then decides between
@@ -775,8 +775,8 @@ namespace SP3connector
                     average.X += this.AvgBuffer[i % AvgBufferSize].X;
                     average.Y += this.AvgBuffer[i % AvgBufferSize].Y;
                 }
-                average.X /= (float)count;
-                average.Y /= (float)count;
+                average.X /= count;
+                average.Y /= count;
                 return average;
             }
             catch (Exception exception)
@@ -793,8 +793,8 @@ namespace SP3connector
                 int minor = 0xff;
                 // The high nibble is the major version and the low nibble is the minor version.
                 // Example: 0x93 gives 9.3.
-                major = decimal.ToInt32((decimal)(dongle_ver >> 4));
-                minor = decimal.ToInt32((decimal)(dongle_ver & 15));
+                major = dongle_ver >> 4;
+                minor = dongle_ver & 15;
                 this.dongle_version = "SP6 USB Dongle, Version. " + major.ToString() + "." + minor.ToString();
                 // Major versions above 7 set the 4-pen gain flag. Nothing here clears it again.
                 if (major > 7)
@@ -839,10 +839,10 @@ namespace SP3connector
         private void nRF_CMOS_Version(byte cmos_ver)
         {
             int minor = 0xff;
-            minor = decimal.ToInt32((decimal)cmos_ver);
+            minor = cmos_ver;
             // The byte is split the same way as the receiver version. Example: 0x21 gives 2.1.
-            int major = decimal.ToInt32((decimal)(minor >> 4));
-            minor = decimal.ToInt32((decimal)(minor & 15));
+            int major = minor >> 4;
+            minor = minor & 15;
             this.cmos_version = "SP6 Main Board, Version. " + major.ToString() + "." + minor.ToString();
             // The version is shown only when the receiver supports 4-pen gain and the pairing data
             // is ready. Otherwise a blank string is shown.

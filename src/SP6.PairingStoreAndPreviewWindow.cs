@@ -84,8 +84,8 @@ namespace SP3connector
                             }
                             listBox2.Items.Insert(0, "Store_index data : " + Store_index.ToString());
                         }
-                        OutputReportBuffer[0] = (byte)0x00;
-                        OutputReportBuffer[1] = (byte)0x53;
+                        OutputReportBuffer[0] = 0x00;
+                        OutputReportBuffer[1] = 0x53;
                         OutputReportBuffer[2] = (byte)index;//Store Index
                         Win32Api.WriteFile(OpenHIDHandle,
                                 OutputReportBuffer,
@@ -301,8 +301,8 @@ namespace SP3connector
                                 break;
                         }
 
-                        OutputReportBuffer[0] = (byte)0x00;
-                        OutputReportBuffer[1] = (byte)0x53;
+                        OutputReportBuffer[0] = 0x00;
+                        OutputReportBuffer[1] = 0x53;
                         OutputReportBuffer[2] = (byte)index;//Store Index
                         Win32Api.WriteFile(OpenHIDHandle,
                                 OutputReportBuffer,
@@ -374,7 +374,7 @@ namespace SP3connector
                     uint BytesWritten = 0;
                     Byte[] OutputReportBuffer = new Byte[OpenCapabilities.OutputReportByteLength];
 
-                    OutputReportBuffer[0] = (byte)0x00;
+                    OutputReportBuffer[0] = 0x00;
                     OutputReportBuffer[1] = 0x54;
                     // Only the first three bytes are set. The remaining bytes of the report stay
                     // zero, because new arrays are zero-filled.

@@ -142,13 +142,13 @@ namespace SP3connector
 				switch (ManualCalibrationState_Extend)
 				{
 				case 2:
-					tween1.startTweenEvent(target_Extend, (int)((float)screenWidth - ((float)screenWidth * calibrationMargin + (float)(target_Extend.Width / 2))), (int)((float)screenHeight * calibrationMargin) - target_Extend.Height / 2, "easeoutexpo", 60);
+					tween1.startTweenEvent(target_Extend, (int)(screenWidth - (screenWidth * calibrationMargin + (target_Extend.Width / 2))), (int)(screenHeight * calibrationMargin) - target_Extend.Height / 2, "easeoutexpo", 60);
 					break;
 				case 3:
-					tween1.startTweenEvent(target_Extend, (int)((float)screenWidth * calibrationMargin - (float)(target_Extend.Width / 2)), (int)((float)screenHeight - ((float)screenHeight * calibrationMargin + (float)(target_Extend.Height / 2))), "easeoutexpo", 60);
+					tween1.startTweenEvent(target_Extend, (int)(screenWidth * calibrationMargin - (target_Extend.Width / 2)), (int)(screenHeight - (screenHeight * calibrationMargin + (target_Extend.Height / 2))), "easeoutexpo", 60);
 					break;
 				case 4:
-					tween1.startTweenEvent(target_Extend, (int)((float)screenWidth - ((float)screenWidth * calibrationMargin + (float)(target_Extend.Width / 2))), (int)((float)screenHeight - ((float)screenHeight * calibrationMargin + (float)(target_Extend.Height / 2))), "easeoutexpo", 60);
+					tween1.startTweenEvent(target_Extend, (int)(screenWidth - (screenWidth * calibrationMargin + (target_Extend.Width / 2))), (int)(screenHeight - (screenHeight * calibrationMargin + (target_Extend.Height / 2))), "easeoutexpo", 60);
 					break;
 				}
 				if (pointcountrow_Extend == 2)
@@ -356,7 +356,7 @@ namespace SP3connector
 			// Check_Point_Outside_Is is never cleared here.
 			if (Point_Outside_GetReadyToSendMessage)
 			{
-				if (pointX >= (float)screenWidth && !Use_Mouse_Hook_Is)
+				if (pointX >= screenWidth && !Use_Mouse_Hook_Is)
 				{
 					Point_Outside_GetReadyToSendMessage = true;
 					Send_Message_nRF_CMD_Ready(1111u);
@@ -368,7 +368,7 @@ namespace SP3connector
 					Send_Message_nRF_CMD_Ready(1112u);
 					Check_Point_Outside_Is = true;
 				}
-				if (pointY >= (float)screenHeight && !Use_Mouse_Hook_Is)
+				if (pointY >= screenHeight && !Use_Mouse_Hook_Is)
 				{
 					Point_Outside_GetReadyToSendMessage = true;
 					Send_Message_nRF_CMD_Ready(1114u);
@@ -804,43 +804,43 @@ namespace SP3connector
 							// The three reference points are the margin-inset screen corners,
 							// flipped to match the orientation. For example, with width 1920 and
 							// margin 0.1, x is either 192 or 1728.
-							compensation_UpperLeft_position_X = (int)((float)screenWidth * calibrationMargin);
-							compensation_UpperLeft_position_Y = (int)((float)screenHeight * calibrationMargin);
-							compensation_UpperRright_position_X = (int)((float)screenWidth - (float)screenWidth * calibrationMargin);
-							compensation_UpperRright_position_Y = (int)((float)screenHeight * calibrationMargin);
-							compensation_LowerRight_position_X = (int)((float)screenWidth - (float)screenWidth * calibrationMargin);
-							compensation_LowerRight_position_Y = (int)((float)screenHeight - (float)screenHeight * calibrationMargin);
+							compensation_UpperLeft_position_X = (int)(screenWidth * calibrationMargin);
+							compensation_UpperLeft_position_Y = (int)(screenHeight * calibrationMargin);
+							compensation_UpperRright_position_X = (int)(screenWidth - screenWidth * calibrationMargin);
+							compensation_UpperRright_position_Y = (int)(screenHeight * calibrationMargin);
+							compensation_LowerRight_position_X = (int)(screenWidth - screenWidth * calibrationMargin);
+							compensation_LowerRight_position_Y = (int)(screenHeight - screenHeight * calibrationMargin);
 						}
 						else
 						{
 							compensation_first_position = 2;
-							compensation_UpperLeft_position_X = (int)((float)screenWidth - (float)screenWidth * calibrationMargin);
-							compensation_UpperLeft_position_Y = (int)((float)screenHeight * calibrationMargin);
-							compensation_UpperRright_position_X = (int)((float)screenWidth * calibrationMargin);
-							compensation_UpperRright_position_Y = (int)((float)screenHeight * calibrationMargin);
-							compensation_LowerRight_position_X = (int)((float)screenWidth * calibrationMargin);
-							compensation_LowerRight_position_Y = (int)((float)screenHeight - (float)screenHeight * calibrationMargin);
+							compensation_UpperLeft_position_X = (int)(screenWidth - screenWidth * calibrationMargin);
+							compensation_UpperLeft_position_Y = (int)(screenHeight * calibrationMargin);
+							compensation_UpperRright_position_X = (int)(screenWidth * calibrationMargin);
+							compensation_UpperRright_position_Y = (int)(screenHeight * calibrationMargin);
+							compensation_LowerRight_position_X = (int)(screenWidth * calibrationMargin);
+							compensation_LowerRight_position_Y = (int)(screenHeight - screenHeight * calibrationMargin);
 						}
 					}
 					else if (srcX[2] < srcX[3])
 					{
 						compensation_first_position = 3;
-						compensation_UpperLeft_position_X = (int)((float)screenWidth * calibrationMargin);
-						compensation_UpperLeft_position_Y = (int)((float)screenHeight - (float)screenHeight * calibrationMargin);
-						compensation_UpperRright_position_X = (int)((float)screenWidth - (float)screenWidth * calibrationMargin);
-						compensation_UpperRright_position_Y = (int)((float)screenHeight - (float)screenHeight * calibrationMargin);
-						compensation_LowerRight_position_X = (int)((float)screenWidth - (float)screenWidth * calibrationMargin);
-						compensation_LowerRight_position_Y = (int)((float)screenHeight * calibrationMargin);
+						compensation_UpperLeft_position_X = (int)(screenWidth * calibrationMargin);
+						compensation_UpperLeft_position_Y = (int)(screenHeight - screenHeight * calibrationMargin);
+						compensation_UpperRright_position_X = (int)(screenWidth - screenWidth * calibrationMargin);
+						compensation_UpperRright_position_Y = (int)(screenHeight - screenHeight * calibrationMargin);
+						compensation_LowerRight_position_X = (int)(screenWidth - screenWidth * calibrationMargin);
+						compensation_LowerRight_position_Y = (int)(screenHeight * calibrationMargin);
 					}
 					else
 					{
 						compensation_first_position = 4;
-						compensation_UpperLeft_position_X = (int)((float)screenWidth - (float)screenWidth * calibrationMargin);
-						compensation_UpperLeft_position_Y = (int)((float)screenHeight - (float)screenHeight * calibrationMargin);
-						compensation_UpperRright_position_X = (int)((float)screenWidth * calibrationMargin);
-						compensation_UpperRright_position_Y = (int)((float)screenHeight - (float)screenHeight * calibrationMargin);
-						compensation_LowerRight_position_X = (int)((float)screenWidth * calibrationMargin);
-						compensation_LowerRight_position_Y = (int)((float)screenHeight * calibrationMargin);
+						compensation_UpperLeft_position_X = (int)(screenWidth - screenWidth * calibrationMargin);
+						compensation_UpperLeft_position_Y = (int)(screenHeight - screenHeight * calibrationMargin);
+						compensation_UpperRright_position_X = (int)(screenWidth * calibrationMargin);
+						compensation_UpperRright_position_Y = (int)(screenHeight - screenHeight * calibrationMargin);
+						compensation_LowerRight_position_X = (int)(screenWidth * calibrationMargin);
+						compensation_LowerRight_position_Y = (int)(screenHeight * calibrationMargin);
 					}
 				}
 				else

@@ -601,7 +601,7 @@ namespace SP3connector
                 DisplayText_Extend.AutoSize = true;
                 DisplayText_Extend.Font = ChangeFontSize(DisplayText_Extend.Font, DisplayText_Extend.Font.Size * 2);
                 DisplayText_Extend.Text = Msg_Calibration;
-                DisplayText_Extend.Width = DisplayText_Extend.Text.Length * (Int32)(DisplayText_Extend.Font.Height);
+                DisplayText_Extend.Width = DisplayText_Extend.Text.Length * DisplayText_Extend.Font.Height;
                 DisplayText_Extend.Location = new Point((int)(screenWidth * calibrationMargin) - target_Extend.Width / 2,
                     (int)(screenHeight / 2 - DisplayText_Extend.Size.Height / 2));
 

@@ -455,8 +455,8 @@ namespace SP3connector
             IntPtr eventObject = Win32Api.CreateEvent(IntPtr.Zero, true, false, string.Empty);
             //' Set the members of the overlapped structure.
             HIDOverlapped.EventHandle = eventObject;
-            HIDOverlapped.Offset = (uint)(0);
-            HIDOverlapped.OffsetHigh = (uint)(0);
+            HIDOverlapped.Offset = 0;
+            HIDOverlapped.OffsetHigh = 0;
             // Sized from the device's reported input report length; the same buffer is reused and
             // handed to ShowData on every completed read, so its contents change under any later
             // read.
@@ -615,7 +615,7 @@ namespace SP3connector
                 target.Height = origBitmap.Size.Height;
                 target.Width = origBitmap.Size.Width;
 
-                target.Image = (Image)origBitmap;
+                target.Image = origBitmap;
                 // Centres the target on the first corner, the margin fraction in from the
                 // top-left; e.g. width 1920, margin 0.1 and a 64 px image give x = 192 - 32 = 160.
                 target.Location = new Point((int)(screenWidth * calibrationMargin) - target.Width / 2, (int)(screenHeight * calibrationMargin) - target.Height / 2);
@@ -651,8 +651,8 @@ namespace SP3connector
                 ManualCalibrationForm.Top = 0;
                 if (vMain_xExtend_mode_Is == false)
                 {
-                    ManualCalibrationForm.Left = (int)screenExtend_X;
-                    ManualCalibrationForm.Top = (int)screenExtend_Y;
+                    ManualCalibrationForm.Left = screenExtend_X;
+                    ManualCalibrationForm.Top = screenExtend_Y;
                 }
 
                 ManualCalibrationForm.FormBorderStyle = FormBorderStyle.None;

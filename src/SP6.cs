@@ -149,7 +149,7 @@ namespace SP3connector
                 sb.Dispose();
 
                 Image oldImage = previewDialog.pictureBox1.Image;
-                previewDialog.pictureBox1.Image = (Image)frontendBitmap1;
+                previewDialog.pictureBox1.Image = frontendBitmap1;
                 previewDialog.pictureBox1.Refresh();
                 if (oldImage != null) oldImage.Dispose();
 
@@ -230,7 +230,7 @@ namespace SP3connector
             // the bottom-up fill order used above.
             shrunkImage.RotateFlip(RotateFlipType.Rotate180FlipX);
             Image oldImage = previewDialog.pictureBox1.Image;
-            previewDialog.pictureBox1.Image = (Image)shrunkImage;
+            previewDialog.pictureBox1.Image = shrunkImage;
             previewDialog.pictureBox1.Refresh();
             if (oldImage != null) oldImage.Dispose();
         }
