@@ -548,8 +548,8 @@ namespace SP3connector
         {
             try
             {
-                // 0x1b is the Escape key code, which cancels calibration.
-                if (((byte)e.KeyCode) == 0x1b)
+                // Escape cancels calibration.
+                if (e.KeyCode == Keys.Escape)
                 {
                     this.nRF_AutoCalibration_ProcessExit();
                 }

@@ -308,7 +308,7 @@ namespace SP3connector
                     // operation.
                     radio_GainRead.Checked = true;
                     VID_List.SelectedIndex = 0;
-                    ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, 0x3,
+                    ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE,
                                       false, false, 0x02);
                     uint Report_ByteWritten = 0;
                     // The output report is sized to the device's output report length, so unused
@@ -342,7 +342,7 @@ namespace SP3connector
                     VID_List.SelectedIndex = 0;
 
                     ListForHidDevice(CompareDevice, DeviceType_List.Text,
-                                      Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, 0x3, false, false, 0x02);
+                                      Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 0x02);
 
                     uint Report_ByteWritten = 0;
 
@@ -394,7 +394,7 @@ namespace SP3connector
                 // reusing the local.
                 if (Get_CG3101_Noisy_Ratio_Data <= 0x1B || Get_CG3101_Noisy_Ratio_Data >= 0x21)
                 {
-                    nRF_CG_WriteData(0x79, 0x1E);
+                    nRF_CG_WriteData(CG_bin_addr, 0x1E);
                 }
             }
             catch (Exception err)

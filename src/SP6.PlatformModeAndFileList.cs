@@ -447,10 +447,8 @@ namespace SP3connector
 					}
 					VID_List.SelectedIndex = 0;
 					// This reopens the HID device for the first entry in VID_List, so
-					// OpenHIDHandle and OpenCapabilities are current before the write. 3221225472
-					// is GENERIC_READ | GENERIC_WRITE, and 3 is FILE_SHARE_READ |
-					// FILE_SHARE_WRITE.
-					ListForHidDevice(CompareDevice, DeviceType_List.Text, 3221225472u, 3u, false, false, 2);
+					// OpenHIDHandle and OpenCapabilities are current before the write.
+					ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
 					uint numBytesWritten = 0u;
 					byte[] lpBuffer = new byte[4]
 					{
@@ -484,7 +482,7 @@ namespace SP3connector
 				if (VID_List.Items.Count > 0)
 				{
 					VID_List.SelectedIndex = 0;
-					ListForHidDevice(CompareDevice, DeviceType_List.Text, 3221225472u, 3u, false, false, 2);
+					ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
 					uint numBytesWritten = 0u;
 					byte[] buffer = new byte[4]
 					{

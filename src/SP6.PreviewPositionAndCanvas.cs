@@ -535,7 +535,7 @@ namespace SP3connector
                 AttributesTemp = new Win32Api.HIDD_ATTRIBUTES();
                 // VendorID 0 is passed as the search attributes for this listing.
                 AttributesTemp.VendorID = 0;
-                ListForHidDevice(AttributesTemp, string.Empty, 0x0, 0x3, false, false, 0);
+                ListForHidDevice(AttributesTemp, string.Empty, 0x0, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 0);
 
 
                 if (VID_List.Items.Count > 0)
@@ -553,7 +553,7 @@ namespace SP3connector
                     b_IsDeviceOn = false;
                     detectFlag = false;
                     listBox1.Items.Clear();
-                    ListForHidDevice(CompareDevice, DeviceType_List.Text, 0x0, 0x3, true, true, 0);
+                    ListForHidDevice(CompareDevice, DeviceType_List.Text, 0x0, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, true, true, 0);
                     // The old tray icon is disposed before it is replaced, which releases its
                     // handle.
                     if (notifyIcon1.Icon != null)

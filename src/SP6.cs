@@ -78,7 +78,7 @@ namespace SP3connector
             {
                 // The HID handle is reopened on each tick before the mode switch and the blocking
                 // frame read.
-                ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
+                ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
                 nRF_Switched_Mode(3);
                 LoadShrunkImage();
             }
@@ -214,7 +214,7 @@ namespace SP3connector
                         shrunkImage.SetPixel(pixelX, pixelY + 1, pixelColor);
                         shrunkImage.SetPixel(pixelX + 1, pixelY + 1, pixelColor);
                         pixelX++;
-                        if (pixelX == 80)
+                        if (pixelX == WIDTH)
                         {
 
                             pixelX = 0;
@@ -290,7 +290,7 @@ namespace SP3connector
                 if (VID_List.Items.Count > 0)
                 {
                     this.VID_List.SelectedIndex = 0;
-                    ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
+                    ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
                     UInt32 byteswritten = 0;
                     byte[] HID_Data = { 0, 0x48, 0x00, 0x65, 0x6c, 0x6c, 0x6f };
                     // Byte 2 of the fixed pattern is replaced by the caller's index. The array is
@@ -316,7 +316,7 @@ namespace SP3connector
                 if (VID_List.Items.Count > 0)
                 {
                     this.VID_List.SelectedIndex = 0;
-                    ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
+                    ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
 
                     UInt32 byteswritten = 0;
                     // All bytes after the command byte stay zero, so this 0x43 report carries no
@@ -342,7 +342,7 @@ namespace SP3connector
                 if (VID_List.Items.Count > 0)
                 {
                     this.VID_List.SelectedIndex = 0;
-                    ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
+                    ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
                     UInt32 byteswritten = 0;
                     // The 7-byte pattern is padded with zeros to OutputReportByteLength, the
                     // length written.
@@ -363,7 +363,7 @@ namespace SP3connector
                 if (VID_List.Items.Count > 0)
                 {
                     this.VID_List.SelectedIndex = 0;
-                    ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
+                    ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
                     UInt32 byteswritten = 0;
                     byte[] HID_Data = { 0, 0x68, 0x00, 0x45, 0x4c, 0x4c, 0x4f };
                     // Same as nRF_Hello but with its own command byte and pattern. Byte 2 carries
@@ -414,7 +414,7 @@ namespace SP3connector
                 if (VID_List.Items.Count > 0)
                 {
                     this.VID_List.SelectedIndex = 0;
-                    ListForHidDevice(CompareDevice, DeviceType_List.Text, 0xC0000000, 0x03, false, false, 2);
+                    ListForHidDevice(CompareDevice, DeviceType_List.Text, Win32Api.GENERIC_READ | Win32Api.GENERIC_WRITE, Win32Api.FILE_SHARE_READ | Win32Api.FILE_SHARE_WRITE, false, false, 2);
                     UInt32 byteswritten = 0;
                     // Sized to the device's output report. Index 0 is the report id (0) and index
                     // 1 is the command byte.
