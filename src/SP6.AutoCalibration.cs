@@ -790,7 +790,7 @@ namespace SP3connector
             try
             {
                 int major;
-                int minor = 0xff;
+                int minor;
                 // The high nibble is the major version and the low nibble is the minor version.
                 // Example: 0x93 gives 9.3.
                 major = dongle_ver >> 4;
@@ -838,11 +838,9 @@ namespace SP3connector
 
         private void nRF_CMOS_Version(byte cmos_ver)
         {
-            int minor = 0xff;
-            minor = cmos_ver;
             // The byte is split the same way as the receiver version. Example: 0x21 gives 2.1.
-            int major = minor >> 4;
-            minor = minor & 15;
+            int major = cmos_ver >> 4;
+            int minor = cmos_ver & 15;
             this.cmos_version = "SP6 Main Board, Version. " + major.ToString() + "." + minor.ToString();
             // The version is shown only when the receiver supports 4-pen gain and the pairing data
             // is ready. Otherwise a blank string is shown.

@@ -616,7 +616,6 @@ namespace SP3connector
                 PictureBox PictureBox3 = new PictureBox();
                 PictureBox PictureBox4 = new PictureBox();
                 nRF_PreviewPosition_Form.BackColor = Color.Black;
-                Assembly Img_Controller = Assembly.GetExecutingAssembly();
                 // All four corner markers share one bitmap instance.
                 Bitmap new_white_spot = new Bitmap(Resources.white_spot40x40);
                 PictureBox1.Height = new_white_spot.Size.Height;
@@ -694,8 +693,7 @@ namespace SP3connector
                 {
                     // Selects the whole displayed value on focus, so typing replaces it rather
                     // than appending.
-                    int ValueLength = Target.Value.ToString().Length;
-                    Target.Select(0, ValueLength);
+                    Target.Select(0, Target.Value.ToString().Length);
                 }
             }
             catch (Exception err)

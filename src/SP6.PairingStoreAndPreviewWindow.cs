@@ -349,8 +349,7 @@ namespace SP3connector
                 // window. The 100 ms pause gives the shell time to finish before the caller
                 // continues.
                 object shell = Microsoft.VisualBasic.Interaction.CreateObject("Shell.Application");
-                Type shellType = shell.GetType();
-                shellType.InvokeMember("ToggleDesktop", System.Reflection.BindingFlags.InvokeMethod, null, shell, null);
+                shell.GetType().InvokeMember("ToggleDesktop", System.Reflection.BindingFlags.InvokeMethod, null, shell, null);
                 Thread.Sleep(100);
             }
             catch (Exception ex)
@@ -489,8 +488,6 @@ namespace SP3connector
                 nRF_PreviewWindow_Form.BackColor = Color.Black;
 
                 //btnPattern1
-                Assembly myAssembly;
-                myAssembly = Assembly.GetExecutingAssembly();
                 Bitmap bmp = new Bitmap(Properties.Resources.white_spot40x40);
                 Go_R1.Height = bmp.Size.Height;
                 Go_R1.Width = bmp.Size.Width;

@@ -502,9 +502,7 @@ namespace SP3connector
                 string Pathvalue = Directory.GetCurrentDirectory();
                 Pathvalue = Pathvalue + "\\" + str_Program_Name_Title + ".exe";
 
-                bool result;
-                result = File.Exists(Pathvalue);
-                if (result == false)
+                if (File.Exists(Pathvalue) == false)
                 {
                     MessageBox.Show("Could Not Find " + str_Program_Name_Title);
                     return;
@@ -563,9 +561,7 @@ namespace SP3connector
                 Pathvalue = Directory.GetCurrentDirectory();
                 Pathvalue += "\\LightPenIII.exe";
 
-                bool result;
-                result = File.Exists(Pathvalue);
-                if (result == true)
+                if (File.Exists(Pathvalue) == true)
                 {
                     ProcessStartInfo hStartInfo = new ProcessStartInfo();
                     // The working directory is set to the same folder so the tool starts where it
@@ -968,7 +964,6 @@ namespace SP3connector
             {
                 float vgamebox;
                 float vregion;
-                float vresult;
 
                 // Reference area in raw sensor units, the 2593 by 1953 range shrunk by the margin
                 // on both sides; e.g. margin 0.1 gives 0.8 × 2593 × 0.8 × 1953 ≈ 3,241,000.
@@ -979,9 +974,7 @@ namespace SP3connector
                 vregion = 0.5f * Math.Abs((srcX[1] - srcX[2]) * (srcY[0] - srcY[3]) - (srcX[0] - srcX[3]) * (srcY[1] - srcY[2]));
                 // Percentage of the reference area the pen corners cover; it can exceed 100. The
                 // result is unused by the callers shown.
-                vresult = (vregion / vgamebox) * 100;
-
-                return vresult;
+                return (vregion / vgamebox) * 100;
             }
             catch (Exception Ex)
             {
@@ -994,13 +987,10 @@ namespace SP3connector
             {
                 float vgamebox;
                 float vregion;
-                float vresult;
 
                 vgamebox = (1 - 2 * calibrationMargin) * 2593f * (1 - 2 * calibrationMargin) * 1953f;
                 vregion = 0.5f * Math.Abs((srcX_Extend[1] - srcX_Extend[2]) * (srcY_Extend[0] - srcY_Extend[3]) - (srcX_Extend[0] - srcX_Extend[3]) * (srcY_Extend[1] - srcY_Extend[2]));
-                vresult = (vregion / vgamebox) * 100;
-
-                return vresult;
+                return (vregion / vgamebox) * 100;
             }
             catch (Exception Ex)
             {

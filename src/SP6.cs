@@ -309,9 +309,6 @@ namespace SP3connector
         {
             try
             {
-                int screenWidth, screenHeight;
-                screenWidth = Screen.PrimaryScreen.Bounds.Width;
-                screenHeight = Screen.PrimaryScreen.Bounds.Height;
 
                 if (VID_List.Items.Count > 0)
                 {
@@ -402,9 +399,6 @@ namespace SP3connector
                     warning.ShowDialog();
                     warning.Dispose();
                 }
-                int screenWidth, screenHeight;
-                screenWidth = Screen.PrimaryScreen.Bounds.Width;
-                screenHeight = Screen.PrimaryScreen.Bounds.Height;
                 // The extended screen is set up before any points are read. The same check is
                 // repeated at step 0 to decide whether extended data is used.
                 if (Extension_Screen_Detect() == true)
