@@ -115,7 +115,6 @@ namespace SP3connector
                         // 30 + 30 + 22.
                         int divideRange = (10 - 3);
 
-                        #region 12/24 Add
                         // The timer is disabled before each case sets Interval and enables it
                         // again, so every chunk restarts the full 3-second wait instead of
                         // inheriting the time already elapsed.
@@ -123,7 +122,7 @@ namespace SP3connector
                         // progressBar1 is set straight from the chunk index, so its Maximum must
                         // allow at least 13. An index above the Maximum throws
                         // ArgumentOutOfRangeException here, before any report is sent.
-                        progressBar1.Value = index;//2017.12.24 ADD
+                        progressBar1.Value = index;
                         // An index outside 0 to 13 matches no case. The report is still sent with
                         // an empty payload, and the timer is left disabled.
                         switch (index)
@@ -141,7 +140,7 @@ namespace SP3connector
                                 // The percentage label shows five times the index, so index 4
                                 // reads "20 %" and the final index 13 reads "65 %". Only cases 0
                                 // and 1 put a space before the percent sign.
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + " %";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + " %";
                                 break;
                             case 1:
                                 for (int i = 0; i <= divideRange; i++)
@@ -153,7 +152,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + " %";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + " %";
                                 break;
                             case 2:
                                 for (int i = 0; i <= divideRange; i++)
@@ -165,7 +164,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 3:
                                 for (int i = 0; i <= divideRange; i++)
@@ -177,7 +176,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 4:
                                 for (int i = 0; i <= divideRange; i++)
@@ -189,7 +188,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 5:
                                 for (int i = 0; i <= divideRange; i++)
@@ -201,7 +200,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 6:
                                 for (int i = 0; i <= divideRange; i++)
@@ -213,7 +212,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 7:
                                 for (int i = 0; i <= divideRange; i++)
@@ -225,7 +224,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 8:
                                 for (int i = 0; i <= divideRange; i++)
@@ -237,7 +236,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 9:
                                 for (int i = 0; i <= divideRange; i++)
@@ -249,7 +248,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 10:
                                 for (int i = 0; i <= divideRange; i++)
@@ -261,7 +260,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 11:
                                 for (int i = 0; i <= divideRange; i++)
@@ -273,7 +272,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 12:
                                 for (int i = 0; i <= divideRange; i++)
@@ -285,7 +284,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                             case 13:
                                 for (int i = 0; i <= divideRange; i++)
@@ -297,7 +296,7 @@ namespace SP3connector
                                 Timer_Chk_Point.Enabled = true;
 
                                 listBox2.Items.Insert(0, "Store_index data: " + index.ToString());
-                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";//2017.12.24 ADD
+                                label_ProgressBarData.Text = (progressBar1.Value * 5).ToString() + "%";
                                 break;
                         }
 
@@ -313,7 +312,6 @@ namespace SP3connector
                         // Same settling delay as the 33-byte path. It runs on the UI thread, so
                         // the form stops responding for half a second for each chunk.
                         Thread.Sleep(500);
-                        #endregion
                         // After the last 8-byte chunk, the check-point timer is stopped and
                         // cleared before the calibration data write begins. Without this, its
                         // 3-second tick could fire during that write.
