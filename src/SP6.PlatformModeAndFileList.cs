@@ -437,7 +437,6 @@ namespace SP3connector
 					}
 					else
 					{
-						Get_model_parameter = Get_model_parameter;
 						vMouse_xMultiPen_Is = true;
 						vLightPen_Is = false;
 						Menu_Setting_Mouse.Checked = true;
