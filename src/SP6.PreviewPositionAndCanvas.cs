@@ -98,7 +98,7 @@ namespace SP3connector
         /// points passed in are reordered into fixed corner slots. Otherwise the white point only
         /// replaces a corner it is nearest to.
         /// </summary>
-        private void nRF_Preview_final_Result(int tempX0, int tempY0, int tempX1, int tempY1, int tempX2, int tempY2, int tempX3, int tempY3)
+        private void nRF_Preview_final_Result(int pointX0, int pointY0, int pointX1, int pointY1, int pointX2, int pointY2, int pointX3, int pointY3)
         {
             try
             {
@@ -126,14 +126,14 @@ namespace SP3connector
                 Label_bin.Text = CG_Bin_data;
                 if (Get_Four_More_Points_Is == true)
                 {
-                    vDistance01 = Math.Abs(tempX0 - white_PointX);
-                    vDistance02 = Math.Abs(tempX1 - white_PointX);
-                    vDistance03 = Math.Abs(tempX2 - white_PointX);
-                    vDistance04 = Math.Abs(tempX3 - white_PointX);
-                    vDistance05 = Math.Abs(tempY0 - white_PointY);
-                    vDistance06 = Math.Abs(tempY1 - white_PointY);
-                    vDistance07 = Math.Abs(tempY2 - white_PointY);
-                    vDistance08 = Math.Abs(tempY3 - white_PointY);
+                    vDistance01 = Math.Abs(pointX0 - white_PointX);
+                    vDistance02 = Math.Abs(pointX1 - white_PointX);
+                    vDistance03 = Math.Abs(pointX2 - white_PointX);
+                    vDistance04 = Math.Abs(pointX3 - white_PointX);
+                    vDistance05 = Math.Abs(pointY0 - white_PointY);
+                    vDistance06 = Math.Abs(pointY1 - white_PointY);
+                    vDistance07 = Math.Abs(pointY2 - white_PointY);
+                    vDistance08 = Math.Abs(pointY3 - white_PointY);
                     // A corner slot takes the white point only if the point is strictly nearer to
                     // it in both X and Y. On ties no slot is updated. The conditions are not
                     // exclusive, so one point can update more than one slot.
@@ -164,14 +164,14 @@ namespace SP3connector
                     // The full reorder runs only when exactly four points have been collected.
                     if (PrePosition_index == 4)
                     {
-                        vPointX[0] = tempX0;
-                        vPointX[1] = tempX1;
-                        vPointX[2] = tempX2;
-                        vPointX[3] = tempX3;
-                        vPointY[0] = tempY0;
-                        vPointY[1] = tempY1;
-                        vPointY[2] = tempY2;
-                        vPointY[3] = tempY3;
+                        vPointX[0] = pointX0;
+                        vPointX[1] = pointX1;
+                        vPointX[2] = pointX2;
+                        vPointX[3] = pointX3;
+                        vPointY[0] = pointY0;
+                        vPointY[1] = pointY1;
+                        vPointY[2] = pointY2;
+                        vPointY[3] = pointY3;
                         // Perform the bubble sort.
                         for (int vI = 0; vI <= 2; vI++)
                         {
